@@ -16,11 +16,11 @@ namespace GTPacker
 			
 			string indentSpace = new String(' ', nest*4);
 
-			NoritakeLib.GTModule.imageFormat format = ((Folder)treenode.Tag).imageFormat;
+			QuaretiaLib.GTModule.imageFormat format = ((Folder)treenode.Tag).imageFormat;
 
 			// Resolve NativeFormat to a concrete format so the packaged check and the stored
 			// format byte see the real format.
-			if(format == NoritakeLib.GTModule.imageFormat.NativeFormat)
+			if(format == QuaretiaLib.GTModule.imageFormat.NativeFormat)
 			{
 				format = GT.NativeColorFormat;
 			}
@@ -36,10 +36,10 @@ namespace GTPacker
 			bool isPackaged = false;
 			int idx = -1;
 
-			if((format == NoritakeLib.GTModule.imageFormat.MonochromePacked) |
-			   (format == NoritakeLib.GTModule.imageFormat.Color6bitPacked) |
-			   (format == NoritakeLib.GTModule.imageFormat.Color12bitPacked)|
-			   (format == NoritakeLib.GTModule.imageFormat.Color24Packed))
+			if((format == QuaretiaLib.GTModule.imageFormat.MonochromePacked) |
+			   (format == QuaretiaLib.GTModule.imageFormat.Color6bitPacked) |
+			   (format == QuaretiaLib.GTModule.imageFormat.Color12bitPacked)|
+			   (format == QuaretiaLib.GTModule.imageFormat.Color24Packed))
 			{	// Packaged Image Table
 				isPackaged = true;
 				idx = 0;
@@ -123,15 +123,15 @@ namespace GTPacker
 								Map.Append("        " + indentSpace + node.Text + " index="+ idx.ToString() + " offset = " + size.ToString("X8") + "h X = " + widithOfImage.ToString() + " Y = " + highOfImage.ToString() + " fmt = " + format.ToString() + "(" + ((byte)format).ToString("X2")+"h)\r\n");
 								switch(rootNode)
 								{
-									case NoritakeLib.GTModule.memoryType.ImageRam:
+									case QuaretiaLib.GTModule.memoryType.ImageRam:
 									{
 										byte[] sendData;
 										int	sendSize;
 										sendData = 
 										GT.packagedDownloadedBitImageDisplay(
-										NoritakeLib.GTModule.memory.RAM,
+										QuaretiaLib.GTModule.memory.RAM,
 										memoryAddress - size - size_tmp, idx,
-										NoritakeLib.GTModule.imageFormat.UseDefalt,	// format if not Packaged
+										QuaretiaLib.GTModule.imageFormat.UseDefalt,	// format if not Packaged
 										out sendSize);
 										Map.Append("        " + indentSpace + "[");
 										for(int i = 0; i < sendSize; i ++)
@@ -140,15 +140,15 @@ namespace GTPacker
 										}
 										Map.Append("]\r\n");
 									}	break;
-									case NoritakeLib.GTModule.memoryType.FROM2:
+									case QuaretiaLib.GTModule.memoryType.FROM2:
 									{
 										byte[] sendData;
 										int	sendSize;
 										sendData = 
 										GT.packagedDownloadedBitImageDisplay(
-										NoritakeLib.GTModule.memory.FROM2,
+										QuaretiaLib.GTModule.memory.FROM2,
 										memoryAddress - size - size_tmp, idx,  // offset
-										NoritakeLib.GTModule.imageFormat.UseDefalt,	// format if not Packaged
+										QuaretiaLib.GTModule.imageFormat.UseDefalt,	// format if not Packaged
 										out sendSize);
 										Map.Append("        " + indentSpace + "[");
 										for(int i = 0; i < sendSize; i ++)
@@ -169,8 +169,8 @@ namespace GTPacker
 							+ " format=" + format.ToString() + "("  + ((byte)format).ToString("X2")
 							+ "h)\r\n");
 							int width_t = widithOfImage;
-							if((format == NoritakeLib.GTModule.imageFormat.Monochrome) |
-							   (format == NoritakeLib.GTModule.imageFormat.MonochromePacked))
+							if((format == QuaretiaLib.GTModule.imageFormat.Monochrome) |
+							   (format == QuaretiaLib.GTModule.imageFormat.MonochromePacked))
 							{
 								// Monochrome rows are a whole number of bytes, so the width rounds
 								// up to a multiple of 8, e.g. 13 -> 16. The mask also clears the
@@ -179,13 +179,13 @@ namespace GTPacker
 							}
 							switch(rootNode)
 							{
-								case NoritakeLib.GTModule.memoryType.ImageRam:
+								case QuaretiaLib.GTModule.memoryType.ImageRam:
 								{
 									byte[] sendData;
 									int	sendSize;
 									sendData =
 									GT.downloadedBitImageDisplay(
-									NoritakeLib.GTModule.memory.RAM,
+									QuaretiaLib.GTModule.memory.RAM,
 									memoryAddress - size_tmp,
 									width_t,
 									Math.Min(widithOfImage, GT.X) , Math.Min(highOfImage, GT.Y),
@@ -198,13 +198,13 @@ namespace GTPacker
 									}
 									Map.Append("]\r\n");
 								}	break;
-								case NoritakeLib.GTModule.memoryType.FROM2:
+								case QuaretiaLib.GTModule.memoryType.FROM2:
 								{
 									byte[] sendData;
 									int	sendSize;
 									sendData =
 									GT.downloadedBitImageDisplay(
-									NoritakeLib.GTModule.memory.FROM2,
+									QuaretiaLib.GTModule.memory.FROM2,
 									memoryAddress -size_tmp,
 									width_t,
 									Math.Min(widithOfImage, GT.X), Math.Min(highOfImage, GT.Y),
@@ -236,7 +236,7 @@ namespace GTPacker
 					{
 						// Fonts under any other root are only reported in the map. They add no
 						// size and take no memory.
-						if(rootNode == NoritakeLib.GTModule.memoryType.FROM2)
+						if(rootNode == QuaretiaLib.GTModule.memoryType.FROM2)
 						{	// Outline Font can be stored in FROM2 only.
 							int				size_tmp;
 							byte[]			sendData;
@@ -248,7 +248,7 @@ namespace GTPacker
 							+ "h" + indentSpace + "Font:     " + node.Text + " size =" + size_tmp.ToString("X8") + "h\r\n");
 
 							sendData = GT.characterTableType(
-							       NoritakeLib.GTModule.characterTable.UTF8, out sendSize);
+							       QuaretiaLib.GTModule.characterTable.UTF8, out sendSize);
 							Map.Append("        Character table type\r\n        " + indentSpace + "{");
 							for(int i = 0; i < sendSize; i ++)
 							{
@@ -266,7 +266,7 @@ namespace GTPacker
 							Map.Append("}\r\n");
 
 							sendData = GT.outlineFontTypeSelect(
-								NoritakeLib.GTModule.outlineFontType.UserSuppliedFont, out sendSize);
+								QuaretiaLib.GTModule.outlineFontType.UserSuppliedFont, out sendSize);
 							Map.Append("//      Outline Font Type Select\r\n        " + indentSpace + "{");
 							for(int i = 0; i < sendSize; i ++)
 							{
@@ -275,7 +275,7 @@ namespace GTPacker
 							Map.Append("}\r\n");
 
 							sendData = GT.fontSizeSelect(
-							NoritakeLib.GTModule.fontSize.OutlineFont, out sendSize);
+							QuaretiaLib.GTModule.fontSize.OutlineFont, out sendSize);
 							Map.Append("//      Font Size Selction\r\n        " + indentSpace + "{");
 							for(int i = 0; i < sendSize; i ++)
 							{
@@ -315,9 +315,9 @@ namespace GTPacker
 			
 			string indentSpace = new String(' ', nest*4);
 
-			NoritakeLib.GTModule.imageFormat format = ((Folder)treenode.Tag).imageFormat;
+			QuaretiaLib.GTModule.imageFormat format = ((Folder)treenode.Tag).imageFormat;
 
-			if(format == NoritakeLib.GTModule.imageFormat.NativeFormat)
+			if(format == QuaretiaLib.GTModule.imageFormat.NativeFormat)
 			{
 				format = GT.NativeColorFormat;
 			}
@@ -332,10 +332,10 @@ namespace GTPacker
 			bool isPackaged = false;
 			int idx = -1;
 
-			if((format == NoritakeLib.GTModule.imageFormat.MonochromePacked) |
-			   (format == NoritakeLib.GTModule.imageFormat.Color6bitPacked) |
-			   (format == NoritakeLib.GTModule.imageFormat.Color12bitPacked)|
-			   (format == NoritakeLib.GTModule.imageFormat.Color24Packed))
+			if((format == QuaretiaLib.GTModule.imageFormat.MonochromePacked) |
+			   (format == QuaretiaLib.GTModule.imageFormat.Color6bitPacked) |
+			   (format == QuaretiaLib.GTModule.imageFormat.Color12bitPacked)|
+			   (format == QuaretiaLib.GTModule.imageFormat.Color24Packed))
 			{	// Packaged Image Table
 				isPackaged = true;
 				idx = 0;
@@ -448,15 +448,15 @@ namespace GTPacker
 								Map.Append("        " + indentSpace + node.Text + " index="+ idx.ToString() + " offset = " + size.ToString("X8") + "h X = " + widithOfImage.ToString() + " Y = " + highOfImage.ToString() + " fmt = " + format.ToString() + "(" + ((byte)format).ToString("X2")+"h)\r\n");
 								switch(rootNode)
 								{
-									case NoritakeLib.GTModule.memoryType.ImageRam:
+									case QuaretiaLib.GTModule.memoryType.ImageRam:
 									{
 										byte[] sendData;
 										int	sendSize;
 										sendData = 
 										GT.packagedDownloadedBitImageDisplay(
-										NoritakeLib.GTModule.memory.RAM,
+										QuaretiaLib.GTModule.memory.RAM,
 										memoryAddress - size - size_tmp, idx,
-										NoritakeLib.GTModule.imageFormat.UseDefalt,	// format if not Packaged
+										QuaretiaLib.GTModule.imageFormat.UseDefalt,	// format if not Packaged
 										out sendSize);
 										Map.Append("        " + indentSpace + "[");
 										for(int i = 0; i < sendSize; i ++)
@@ -465,15 +465,15 @@ namespace GTPacker
 										}
 										Map.Append("]\r\n");
 									}	break;
-									case NoritakeLib.GTModule.memoryType.FROM2:
+									case QuaretiaLib.GTModule.memoryType.FROM2:
 									{
 										byte[] sendData;
 										int	sendSize;
 										sendData = 
 										GT.packagedDownloadedBitImageDisplay(
-										NoritakeLib.GTModule.memory.FROM2,
+										QuaretiaLib.GTModule.memory.FROM2,
 										memoryAddress - size - size_tmp, idx,  // offset
-										NoritakeLib.GTModule.imageFormat.UseDefalt,	// format if not Packaged
+										QuaretiaLib.GTModule.imageFormat.UseDefalt,	// format if not Packaged
 										out sendSize);
 										Map.Append("        " + indentSpace + "[");
 										for(int i = 0; i < sendSize; i ++)
@@ -494,20 +494,20 @@ namespace GTPacker
 							+ " format=" + format.ToString() + "("  + ((byte)format).ToString("X2")
 							+ "h)\r\n");
 							int width_t = widithOfImage;
-							if((format == NoritakeLib.GTModule.imageFormat.Monochrome) |
-							   (format == NoritakeLib.GTModule.imageFormat.MonochromePacked))
+							if((format == QuaretiaLib.GTModule.imageFormat.Monochrome) |
+							   (format == QuaretiaLib.GTModule.imageFormat.MonochromePacked))
 							{
 								width_t = (width_t + 7) & 0x7ffffff8;
 							}
 							switch(rootNode)
 							{
-								case NoritakeLib.GTModule.memoryType.ImageRam:
+								case QuaretiaLib.GTModule.memoryType.ImageRam:
 								{
 									byte[] sendData;
 									int	sendSize;
 									sendData =
 									GT.downloadedBitImageDisplay(
-									NoritakeLib.GTModule.memory.RAM,
+									QuaretiaLib.GTModule.memory.RAM,
 									memoryAddress - size_tmp,
 									width_t,
 									Math.Min(widithOfImage, GT.X) , Math.Min(highOfImage, GT.Y),
@@ -520,13 +520,13 @@ namespace GTPacker
 									}
 									Map.Append("]\r\n");
 								}	break;
-								case NoritakeLib.GTModule.memoryType.FROM2:
+								case QuaretiaLib.GTModule.memoryType.FROM2:
 								{
 									byte[] sendData;
 									int	sendSize;
 									sendData =
 									GT.downloadedBitImageDisplay(
-									NoritakeLib.GTModule.memory.FROM2,
+									QuaretiaLib.GTModule.memory.FROM2,
 									memoryAddress -size_tmp,
 									width_t,
 									Math.Min(widithOfImage, GT.X), Math.Min(highOfImage, GT.Y),
@@ -566,7 +566,7 @@ namespace GTPacker
 					}	break;
 					case 4:		// LGDIFONT
 					{
-						if(rootNode == NoritakeLib.GTModule.memoryType.FROM2)
+						if(rootNode == QuaretiaLib.GTModule.memoryType.FROM2)
 						{	// Outline Font can be stored in FROM2 only.
 							int				size_tmp;
 							byte[]		sendData;
@@ -580,7 +580,7 @@ namespace GTPacker
 							Map.Append(memoryAddress.ToString("X8") + "h" + indentSpace + "Font:     " + node.Text + " size =" + size_tmp.ToString("X8") + "h\r\n");
 
 							sendData = GT.characterTableType(
-							       NoritakeLib.GTModule.characterTable.UTF8, out sendSize);
+							       QuaretiaLib.GTModule.characterTable.UTF8, out sendSize);
 							Map.Append("//      Character table type\r\n        " + indentSpace + "{");
 							for(int i = 0; i < sendSize; i ++)
 							{
@@ -598,7 +598,7 @@ namespace GTPacker
 							Map.Append("}\r\n");
 
 							sendData = GT.outlineFontTypeSelect(
-								NoritakeLib.GTModule.outlineFontType.UserSuppliedFont, out sendSize);
+								QuaretiaLib.GTModule.outlineFontType.UserSuppliedFont, out sendSize);
 							Map.Append("//      Outline Font Type Select\r\n        " + indentSpace + "{");
 							for(int i = 0; i < sendSize; i ++)
 							{
@@ -607,7 +607,7 @@ namespace GTPacker
 							Map.Append("}\r\n");
 
 							sendData = GT.fontSizeSelect(
-							NoritakeLib.GTModule.fontSize.OutlineFont, out sendSize);
+							QuaretiaLib.GTModule.fontSize.OutlineFont, out sendSize);
 							Map.Append("//      Font Size Selction\r\n        " + indentSpace + "{");
 							for(int i = 0; i < sendSize; i ++)
 							{

@@ -328,7 +328,7 @@ namespace GTPacker
                                 Map.Append("//  subtotal                  "
                                             + toString(dataSum, "D10")
                                             + "bytes  ( "
-                                            + dataSum * 100 / GT.FROM2Capacity
+                                            + dataSum * 100 / GT.Capacity_FROM2
                                             + "% used)\r\n");
 
                             }

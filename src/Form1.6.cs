@@ -175,7 +175,7 @@ namespace GTPacker
             if (checkBoxOnModule.Checked == true)
             {
                 buttonAbort.Visible = false;
-                breakPreviewAsync();
+                previewBreakRequest = true;
             }
         }
 

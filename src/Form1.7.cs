@@ -1,11 +1,11 @@
 using System;
 using System.IO;
 using System.IO.Ports;
-using NoritakeUSBCOM;
+using QuaretiaUSBCOM;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Imaging;
-using NoritakeLib.GTModule;
+using QuaretiaLib;
 using GTPacker.Properties;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
@@ -53,7 +53,7 @@ namespace GTPacker
         {
             textBoxImageInfo.Text = "";
             string per = comboBox1.Text;
-            NoritakeLib.GTModule.imageFormat format = ((Folder)treeView1.SelectedNode.Parent.Tag).imageFormat;
+            QuaretiaLib.GTModule.imageFormat format = ((Folder)treeView1.SelectedNode.Parent.Tag).imageFormat;
             imageFormatDic[((Folder)treeView1.SelectedNode.Parent.Tag).imageFormat].Checked = true;
 
             pictureBoxPreview.Image = new Bitmap(10, 10);
@@ -131,6 +131,8 @@ namespace GTPacker
                 // The ticket is incremented under the lock, so each call gets a distinct number
                 // and only the newest call updates the display.
                 myTicket = previewTicketNumber += 1;
+                // A new preview starts with no break pending from an aborted one.
+                previewBreakRequest = false;
             }
             pictureBoxPreview.Cursor = Cursors.WaitCursor;
             this.Refresh();
@@ -188,7 +190,7 @@ namespace GTPacker
         /// <param name="format">画像フォーマット</param>
         /// <param name="comboBox1_Text">ポート番号</param>
         /// <returns>Task</returns>
-        async Task<Bitmap> previewPicture3(int MyTicket, Bitmap bmp, NoritakeLib.GTModule.imageFormat format, string comboBox1_Text)
+        async Task<Bitmap> previewPicture3(int MyTicket, Bitmap bmp, QuaretiaLib.GTModule.imageFormat format, string comboBox1_Text)
         {
 
             // 待機
@@ -203,7 +205,7 @@ namespace GTPacker
         /// <param name="format">画像フォーマット</param>
         /// <param name="comboBox1_Text">ポート番号</param>
         /// <returns>Task</returns>
-        async Task<Bitmap> previewPicture(int MyTicket, Bitmap bmp, NoritakeLib.GTModule.imageFormat format, string comboBox1_Text)
+        async Task<Bitmap> previewPicture2(int MyTicket, Bitmap bmp, QuaretiaLib.GTModule.imageFormat format, string comboBox1_Text)
         {
             
             // Exif情報による反転

@@ -459,17 +459,7 @@ namespace GTPacker
                 // the order the shell supplies them.
                 Array.Sort(document);
                 TreeView tree = (TreeView)sender;
-                TreeNode node = tree.SelectedNode;
-                // Walks up from the selected node to the nearest folder (icon 1, 5 or 6). A
-                // level-0 node always ends the walk, so node is null here only when nothing is
-                // selected.
-                while (node != null && node.ImageIndex != 1 && node.ImageIndex != 5 && node.ImageIndex != 6)
-                    if (node.Level == 0)
-                        break;
-                    else
-                        node = node.Parent;
-                if (node == null)
-                    node = treeView1.Nodes.Find("tnFROM2", false)[0];
+                TreeNode node = dropFolder(tree.SelectedNode);
                 addNode(node, document);
                 
                 Cursor.Current = Cursors.Default;

@@ -3,7 +3,7 @@
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
-using NoritakeLib;
+using QuaretiaLib;
 using System.Windows.Forms;
 using System.IO;
 using System.Text;
@@ -135,7 +135,7 @@ namespace GTPacker
                     case 2:
                         imageFormatEnable(false);
                         setResolution();
-                        previewPictureAsync();
+                        previewUpdate();
                         
                         break;
 
@@ -300,288 +300,11 @@ namespace GTPacker
             });
         }
 
-        async void previewPictureAsync()
-        {
-            int myTicket;
-            // This must start before breakPreviewMode is cleared on the next line, because the
-            // cleared flag is what releases the wait loop.
-            breakPreviewAsync();       //request the prior thread to quit
-            breakPreviewMode = false;  //request this thread to run.
-            // The ticket handed to the converter is the module's screen width taken at this
-            // moment.
-            myTicket = GT.X;      //use GT.X as current ticket.
-            
-            byte[] bb;
-            byte[] temp;
-            Folder fd;
-            DescendableImage di;
-            
-            //first obtain image to show...
-            if (treeView1.SelectedNode == null || (treeView1.SelectedNode.ImageIndex != 2 && treeView1.SelectedNode.ImageIndex != 3))
-            {
-                return;
-            }
-            
-            
-                
-            if (treeView1.SelectedNode.ImageIndex == 2)
-            {                //Image
-                fd = (Folder)(treeView1.SelectedNode.Parent.Tag);
-                di = fd.getDescendable(treeView1.SelectedNode.Tag);
-                if (di == null)
-                {       //image absence
-                    pictureBoxPreview.Image = null;
-                    pictureBoxPreview.Visible = true;
-                    return;
-                }
-
-                // The array from the folder is copied, so later steps cannot change the folder's
-                // stored image data.
-                bb = di.getDecriptedArrayWihtoutCompress();
-
-                temp = new byte[bb.Length];
-                Array.Copy(bb, temp, bb.Length);
-            }
-            else
-            {
-            //File
-                temp = loadImageFile(treeView1.SelectedNode);
-            }
-
-            // When there is no image data, or the decoded size is zero, an empty picture box is
-            // still shown so that a previous image does not stay on screen.
-            if (temp == null)
-            {
-                this.Controls.Add(pictureBoxPreview);
-                pictureBoxPreview.Image = null;
-                pictureBoxPreview.Visible = true;
-                return;
-            }
-                
-            //decode Image
-            Image img_temp = GT.imageDecode(temp, out imageSize, out imageFormatSelected, false);
-            // The info text is taken right after decoding, because the conversion step below
-            // overwrites previewText.
-            previewText = GT.infoText;
-            
-            if (imageSize.Width == 0 || imageSize.Height == 0)
-            {
-                this.Controls.Add(pictureBoxPreview);
-                pictureBoxPreview.Visible = true;
-                pictureBoxPreview.Image = null;
-                return;
-            }
-            try
-            {
-                // A null result means the on-module preview was asked for with no port chosen. The
-                // box is then cleared.
-                pictureBoxPreview.Image = await previewPicture2(myTicket, (Bitmap)img_temp, imageFormatSelected, comboBox1.Text);
-            }
-            catch
-            {
-                MessageBox.Show("Error in conversion");
-            }
-
-            // The decoded format becomes the module's native format for the next conversion.
-            GT.setNativeFormat(imageFormatSelected);
-
-            if (insertToolStripMenuItem.Checked)
-            {
-                textBoxImageInfo.AppendText(previewText);
-            }
-            else
-            {
-                textBoxImageInfo.Text = previewText;
-            }
-        
-            this.Controls.Add(pictureBoxPreview);
-            pictureBoxPreview.Visible = true;
-            await Task.Yield();
-        }
-        
-        /// <summary>
-        /// Pipeline: EXIF rotation, pixel-pitch compensation and colour reduction, then dimming
-        /// anything beyond the screen. When "on module" is checked, the picture is also streamed to
-        /// the module in vertical strips. Returns null only when that is asked for with no port
-        /// name.
-        /// </summary>
-        async Task<Bitmap> previewPicture3(int MyTicket,Bitmap bmp,NoritakeLib.GTModule.imageFormat format,string comboBox1_Text)
-        {
-            string textInfo = "";
-            int XX, YY;
-            RotateFlipType rft = RotateFlipType.RotateNoneFlipNone;
-
-            //first,check the EXIF orientation
-            foreach (var PropertyItem in bmp.PropertyItems)
-            {
-                // Tag 0x0112 is the EXIF orientation. Only its first value byte is read. Values 1,
-                // 3, 6 and 8 are handled, and any other value leaves the image unrotated.
-                if(PropertyItem.Id != 0x0112)
-                {
-                    continue;
-                }
-
-                switch(PropertyItem.Value[0])
-                {
-                    case 1:{    //Original. do nothing.
-                        break;
-                    }
-                    case 3:{    //spin by 180.
-                        rft = RotateFlipType.Rotate180FlipNone;
-                        break;
-                    }
-                    case 6:{    //right
-                        rft = RotateFlipType.Rotate90FlipNone;
-                        break;
-                    }
-                    case 8:{    //left
-                        rft = RotateFlipType.Rotate270FlipNone;
-                        break;
-                    }
-                }
-            }
-
-            bmp.RotateFlip(rft);
-
-            textInfo = textInfo +
-            "Original Image Size\r\n" +
-            bmp.Width.ToString() + " x " + bmp.Height.ToString() +
-            "\r\n\r\n";
-
-            // The ratio is pitch Y divided by pitch X. For example, pitches of 0.25 and 0.2 give
-            // 1.25. A non-numeric pitch box throws here, and the caller reports that as a
-            // conversion error.
-            bmpConvertFast(ref bmp,
-                float.Parse(textBoxPitchY.Text) / float.Parse(textBoxPitchX.Text),
-                comboBoxCompensate.SelectedIndex,
-                format, out XX, out YY);
-
-            if (japaneseToolStripMenuItem.Checked)
-            {
-                textInfo = textInfo + "　　↓\r\n";
-            }
-            textInfo = textInfo +
-                "Compensated Size\r\n" +
-                bmp.Width.ToString() + " x " + bmp.Height.ToString();
-
-            bmpTrimFrame(ref bmp);
-
-            if (checkBoxOnModule.Checked)
-            {
-
-                if (comboBox1_Text.Trim() == "")//do nothing if the port name was not selected.
-                {
-                    return null;
-                }else{
-                    string portNumber = ComModule.comPortNumber(comboBox1_Text);
-
-                    int y;
-                    // A baud box that does not parse as a number falls back to 38400.
-                    if (!int.TryParse(comboBoxBPS.Text, out y))
-                    {
-                        y = 38400;
-                    }
-                    previewCom = new NoritakeUSBCOM.CommunicationPort(portNumber, y, System.IO.Ports.Parity.None);
-                    previewCom.Open();
-
-                    int i1;
-                    byte[] command;
-
-                    if (previewCom != null && previewCom.IsOpen)
-                    {
-
-
-                        // Only the part that fits on the screen is sent. A 1000 x 300 picture on
-                        // an 800 x 480 module sends 800 x 300.
-                        int sc_RealSize = Math.Min(bmp.Width, GT.X);
-                        int sc_SizeY = Math.Min(bmp.Height, GT.Y);
-
-                        // Each strip is GT.X/50 columns wide. With GT.X = 800 that is 16 columns,
-                        // so 50 strips. GT.X must be at least 50, or the step is zero and the loop
-                        // never advances.
-                        int MiniCluster = GT.X / 50;
-                        for (int sc=0; sc < sc_RealSize; sc+= MiniCluster)
-                        {
-                                // The last strip is cut down to the remaining columns. For
-                                // example, 100 columns with a strip width of 16 leave a final
-                                // strip 4 wide.
-                                int sc_SizeX = Math.Min(MiniCluster, sc_RealSize - sc);
-
-                                // Each strip is placed by moving the cursor to its top-left column
-                                // and then sending the bitmap header for its width and height.
-                                // After that come the pixels, row by row within the strip.
-                                previewCom.Write(GT.cursorSet(sc, 0, out i1), 0, i1);
-                                previewCom.Write(GT.RealtimeBitImageDsiplay(sc_SizeX, sc_SizeY, out i1), 0, i1);
-                                // Only depths 16 and 24 send pixel data. Any other depth sends
-                                // just the cursor and header commands.
-                                switch (GT.colorDepth)
-                                {
-                                    case 16:
-                                        byte[] bb16 = new byte[sc_SizeX * sc_SizeY * 2 + 1];
-                                        bb16[0] = 0x91;
-
-                                        int i16 = 0;
-                                        for (int i = 0; i < sc_SizeY; i++)
-                                        {
-                                            for (int x = sc; x < sc+sc_SizeX; x++)
-                                            {
-                                                // First byte: blue bits 7-3 go to bits 6-2, and
-                                                // green bits 7-6 go to bits 1-0. Bit 7 is set when
-                                                // the low three bits of R, G and B add up to 12 or
-                                                // more. White gives 0x7C+0x03+0x80 = 0xFF.
-                                                bb16[i16++] =
-                                                    (byte)(((bmp.GetPixel(x, i).B & 0xF8) >> 1)
-                                                    + ((bmp.GetPixel(x, i).G & 0xC0) >> 6)
-                                                    + (((bmp.GetPixel(x, i).R & 0x7) + (bmp.GetPixel(x, i).G & 0x7) + (bmp.GetPixel(x, i).B & 0x7) >= 12 ? 0x80 : 0)));
-                                                // Second byte: green bits 5-3 go to bits 7-5, and
-                                                // red bits 7-3 go to bits 4-0. The fields do not
-                                                // overlap, so "+" here gives the same result as "|".
-                                                // For R=0x10, G=0x40, this byte is 0x02.
-                                                bb16[i16++] =
-                                                    (byte)(((bmp.GetPixel(x, i).G & 0x38) << 2) + ((bmp.GetPixel(x, i).R & 0xF8) >> 3));
-
-                                            }
-                                        }
-                                        previewCom.Write(bb16, 0, i16);
-                                        break;
-                                    case 24:
-                                        byte[] bb24 = new byte[sc_SizeX * sc_SizeY * 3 + 1];
-                                        bb24[0] = 0x98;
-
-                                        int i24 = 0;
-                                        for (int i = 0; i < sc_SizeY; i++)
-                                        {
-                                            for (int x = sc; x<sc + sc_SizeX; x++)
-                                            {
-                                                // 24-bit pixels are sent in B, G, R byte order.
-                                                bb24[i24++] = (byte)((bmp.GetPixel(x, i).B));
-                                                bb24[i24++] = (byte)((bmp.GetPixel(x, i).G));
-                                                bb24[i24++] = (byte)((bmp.GetPixel(x, i).R));
-                                            }
-                                        }
-                                        previewCom.Write(bb24, 0, i24);
-                                        break;
-                                }
-                        }
-
-
-
-                        previewCom.Close();
-                        previewCom.Dispose();
-
-                    }
-                }
-            }
-
-            this.previewText = textInfo;
-            return bmp;
-        }
-
         /// <summary>
         /// Same pipeline as previewPicture3, with no ticket. Here every depth other than 16 is sent
         /// as 24-bit B, G, R data.
         /// </summary>
-        private Bitmap previewPicture2_SameSl(Bitmap bmp, NoritakeLib.GTModule.imageFormat format, string comboBox1_Text)
+        private Bitmap previewPicture2_SameSl(Bitmap bmp, QuaretiaLib.GTModule.imageFormat format, string comboBox1_Text)
         {
             string textInfo = "";
             int XX, YY;
@@ -643,14 +366,14 @@ namespace GTPacker
                     return null;
                 }
 
-                string portNumber = NoritakeUSBCOM.CommunicationPort.comPortNumber(comboBox1_Text);
+                string portNumber = QuaretiaUSBCOM.CommunicationPort.comPortNumber(comboBox1_Text);
 
                 int baudRate;
                 if (!int.TryParse(comboBoxBPS.Text, out baudRate))
                 {
                     baudRate = 38400;
                 }
-                previewCom = new NoritakeUSBCOM.CommunicationPort(portNumber, baudRate, System.IO.Ports.Parity.None);
+                previewCom = new QuaretiaUSBCOM.CommunicationPort(portNumber, baudRate, System.IO.Ports.Parity.None);
                 previewCom.Open();
 
                 if (previewCom.IsOpen)
@@ -807,7 +530,7 @@ namespace GTPacker
         /// format is capped at the module's native depth: a monochrome module always gets
         /// Monochrome, a 6-bit module never gets more than 6-bit, and so on.
         /// </summary>
-        void bmpConvertFast(ref Bitmap bmp,float ratio,int compensateMode,NoritakeLib.GTModule.imageFormat format,out int XX, out int YY)
+        void bmpConvertFast(ref Bitmap bmp,float ratio,int compensateMode,QuaretiaLib.GTModule.imageFormat format,out int XX, out int YY)
         {
             int sizeX;
             int sizeY;
@@ -840,49 +563,49 @@ namespace GTPacker
             // 24-bit and BMP formats, bmp keeps its original size.
             Bitmap myBmp = new Bitmap(bmp, sizeX, sizeY);
             // "Native" is resolved to the module's own format before the cap is applied.
-            if (format == NoritakeLib.GTModule.imageFormat.NativeFormat){
+            if (format == QuaretiaLib.GTModule.imageFormat.NativeFormat){
                 format = GT.NativeColorFormat;
             }
 
-            if ((GT.NativeColorFormat == NoritakeLib.GTModule.imageFormat.Monochrome) |
-                (GT.NativeColorFormat == NoritakeLib.GTModule.imageFormat.MonochromePacked)){
-                format = NoritakeLib.GTModule.imageFormat.Monochrome;
+            if ((GT.NativeColorFormat == QuaretiaLib.GTModule.imageFormat.Monochrome) |
+                (GT.NativeColorFormat == QuaretiaLib.GTModule.imageFormat.MonochromePacked)){
+                format = QuaretiaLib.GTModule.imageFormat.Monochrome;
             }
             else{
-                if ((GT.NativeColorFormat == NoritakeLib.GTModule.imageFormat.Color6bit) |
-                    (GT.NativeColorFormat == NoritakeLib.GTModule.imageFormat.Color6bitPacked)){
-                    if ((format == NoritakeLib.GTModule.imageFormat.Color12Bit) |
-                        (format == NoritakeLib.GTModule.imageFormat.Color12bitPacked) |
-                        (format == NoritakeLib.GTModule.imageFormat.Color16) |
-                        (format == NoritakeLib.GTModule.imageFormat.Color16HS) |
-                        (format == NoritakeLib.GTModule.imageFormat.Color24) |
-                        (format == NoritakeLib.GTModule.imageFormat.Color24Packed) |
-                        (format == NoritakeLib.GTModule.imageFormat.BMPFileFormat))
+                if ((GT.NativeColorFormat == QuaretiaLib.GTModule.imageFormat.Color6bit) |
+                    (GT.NativeColorFormat == QuaretiaLib.GTModule.imageFormat.Color6bitPacked)){
+                    if ((format == QuaretiaLib.GTModule.imageFormat.Color12Bit) |
+                        (format == QuaretiaLib.GTModule.imageFormat.Color12bitPacked) |
+                        (format == QuaretiaLib.GTModule.imageFormat.Color16) |
+                        (format == QuaretiaLib.GTModule.imageFormat.Color16HS) |
+                        (format == QuaretiaLib.GTModule.imageFormat.Color24) |
+                        (format == QuaretiaLib.GTModule.imageFormat.Color24Packed) |
+                        (format == QuaretiaLib.GTModule.imageFormat.BMPFileFormat))
                     {
-                        format = NoritakeLib.GTModule.imageFormat.Color6bit;
+                        format = QuaretiaLib.GTModule.imageFormat.Color6bit;
                     }
                 }
-                else if ((GT.NativeColorFormat == NoritakeLib.GTModule.imageFormat.Color12Bit) |
-                    (GT.NativeColorFormat == NoritakeLib.GTModule.imageFormat.Color12bitPacked))
+                else if ((GT.NativeColorFormat == QuaretiaLib.GTModule.imageFormat.Color12Bit) |
+                    (GT.NativeColorFormat == QuaretiaLib.GTModule.imageFormat.Color12bitPacked))
                 {
-                    if ((format == NoritakeLib.GTModule.imageFormat.Color16) |
-                        (format == NoritakeLib.GTModule.imageFormat.Color16HS) |
-                        (format == NoritakeLib.GTModule.imageFormat.Color24) |
-                        (format == NoritakeLib.GTModule.imageFormat.Color24Packed) |
-                        (format == NoritakeLib.GTModule.imageFormat.BMPFileFormat))
+                    if ((format == QuaretiaLib.GTModule.imageFormat.Color16) |
+                        (format == QuaretiaLib.GTModule.imageFormat.Color16HS) |
+                        (format == QuaretiaLib.GTModule.imageFormat.Color24) |
+                        (format == QuaretiaLib.GTModule.imageFormat.Color24Packed) |
+                        (format == QuaretiaLib.GTModule.imageFormat.BMPFileFormat))
                     {
-                        format = NoritakeLib.GTModule.imageFormat.Color12Bit;
+                        format = QuaretiaLib.GTModule.imageFormat.Color12Bit;
                     }
                 }
                 else
-                    if ((GT.NativeColorFormat == NoritakeLib.GTModule.imageFormat.Color16) |
-                    (GT.NativeColorFormat == NoritakeLib.GTModule.imageFormat.Color16HS))
+                    if ((GT.NativeColorFormat == QuaretiaLib.GTModule.imageFormat.Color16) |
+                    (GT.NativeColorFormat == QuaretiaLib.GTModule.imageFormat.Color16HS))
                     {
-                    if ((format == NoritakeLib.GTModule.imageFormat.Color24) |
-                        (format == NoritakeLib.GTModule.imageFormat.Color24Packed) |
-                        (format == NoritakeLib.GTModule.imageFormat.BMPFileFormat))
+                    if ((format == QuaretiaLib.GTModule.imageFormat.Color24) |
+                        (format == QuaretiaLib.GTModule.imageFormat.Color24Packed) |
+                        (format == QuaretiaLib.GTModule.imageFormat.BMPFileFormat))
                     {
-                        format = NoritakeLib.GTModule.imageFormat.Color16;
+                        format = QuaretiaLib.GTModule.imageFormat.Color16;
                     }
                 }
 
@@ -896,7 +619,7 @@ namespace GTPacker
             myBmp.UnlockBits(bmpData);
             switch (format)
             {
-                case NoritakeLib.GTModule.imageFormat.Monochrome:{
+                case QuaretiaLib.GTModule.imageFormat.Monochrome:{
                     for (int y = 0; y < sizeY; y++)
                     {
                         for (int x = 0; x < sizeX; x++)
@@ -913,7 +636,7 @@ namespace GTPacker
                     bmp = myBmp;
                     break;
                 }
-                case NoritakeLib.GTModule.imageFormat.MonochromePacked:{
+                case QuaretiaLib.GTModule.imageFormat.MonochromePacked:{
                     for (int y = 0; y < sizeY; y++)
                     {
                         for (int x = 0; x < sizeX; x++)
@@ -931,7 +654,7 @@ namespace GTPacker
                     bmp = myBmp;
                     break;
                 }
-                case NoritakeLib.GTModule.imageFormat.Color6bit:{
+                case QuaretiaLib.GTModule.imageFormat.Color6bit:{
                     for (int y = 0; y < sizeY; y++)
                     {
                         for (int x = 0; x < sizeX; x++)
@@ -951,7 +674,7 @@ namespace GTPacker
                     bmp = myBmp;
                     break;
                 }
-                case NoritakeLib.GTModule.imageFormat.Color6bitPacked:{
+                case QuaretiaLib.GTModule.imageFormat.Color6bitPacked:{
                     for (int y = 0; y < sizeY; y++)
                     {
                         for (int x = 0; x < sizeX; x++)
@@ -967,7 +690,7 @@ namespace GTPacker
                     bmp = myBmp;
                     break;
                 }
-                case NoritakeLib.GTModule.imageFormat.Color12Bit:{
+                case QuaretiaLib.GTModule.imageFormat.Color12Bit:{
                     for (int y = 0; y < sizeY; y++)
                     {
                         for (int x = 0; x < sizeX; x++)
@@ -985,7 +708,7 @@ namespace GTPacker
                     bmp = myBmp;
                     break;
                 }
-                case NoritakeLib.GTModule.imageFormat.Color12bitPacked:{
+                case QuaretiaLib.GTModule.imageFormat.Color12bitPacked:{
                     for (int y = 0; y < sizeY; y++)
                     {
                         for (int x = 0; x < sizeX; x++)
@@ -1001,8 +724,8 @@ namespace GTPacker
                     bmp = myBmp;
                     break;
                 }
-                case NoritakeLib.GTModule.imageFormat.Color16:
-                case NoritakeLib.GTModule.imageFormat.Color16HS:{
+                case QuaretiaLib.GTModule.imageFormat.Color16:
+                case QuaretiaLib.GTModule.imageFormat.Color16HS:{
                     for (int y = 0; y < sizeY; y++)
                     {
                         for (int x = 0; x < sizeX; x++)
@@ -1034,12 +757,12 @@ namespace GTPacker
                     bmp = myBmp;
                     break;
                 }
-                case NoritakeLib.GTModule.imageFormat.BMPFileFormat:
+                case QuaretiaLib.GTModule.imageFormat.BMPFileFormat:
                     
-                case NoritakeLib.GTModule.imageFormat.Color24:
+                case QuaretiaLib.GTModule.imageFormat.Color24:
 
 
-                    case NoritakeLib.GTModule.imageFormat.Color24Packed:{
+                    case QuaretiaLib.GTModule.imageFormat.Color24Packed:{
                     //not converted
                     break;
                 }
@@ -1053,7 +776,7 @@ namespace GTPacker
         /// <summary>
         /// Same steps and format cap as bmpConvertFast.
         /// </summary>
-        void bmpConvert(ref Bitmap bmp,float ratio, int compensateMode,NoritakeLib.GTModule.imageFormat format,out int XX, out int YY)
+        void bmpConvert(ref Bitmap bmp,float ratio, int compensateMode,QuaretiaLib.GTModule.imageFormat format,out int XX, out int YY)
         {
              int sizeX;
             int sizeY;
@@ -1081,51 +804,51 @@ namespace GTPacker
             
             Bitmap myBmp = new Bitmap(bmp, sizeX, sizeY);
 
-            if (format == NoritakeLib.GTModule.imageFormat.NativeFormat)
+            if (format == QuaretiaLib.GTModule.imageFormat.NativeFormat)
             {
                 format = GT.NativeColorFormat;
             }
 
-            if ((GT.NativeColorFormat == NoritakeLib.GTModule.imageFormat.Monochrome) |
-                (GT.NativeColorFormat == NoritakeLib.GTModule.imageFormat.MonochromePacked))
+            if ((GT.NativeColorFormat == QuaretiaLib.GTModule.imageFormat.Monochrome) |
+                (GT.NativeColorFormat == QuaretiaLib.GTModule.imageFormat.MonochromePacked))
             {
-                format = NoritakeLib.GTModule.imageFormat.Monochrome;
+                format = QuaretiaLib.GTModule.imageFormat.Monochrome;
             }
-            else if ((GT.NativeColorFormat == NoritakeLib.GTModule.imageFormat.Color6bit) |
-                (GT.NativeColorFormat == NoritakeLib.GTModule.imageFormat.Color6bitPacked))
+            else if ((GT.NativeColorFormat == QuaretiaLib.GTModule.imageFormat.Color6bit) |
+                (GT.NativeColorFormat == QuaretiaLib.GTModule.imageFormat.Color6bitPacked))
             {
-                if ((format == NoritakeLib.GTModule.imageFormat.Color12Bit) |
-                    (format == NoritakeLib.GTModule.imageFormat.Color12bitPacked) |
-                    (format == NoritakeLib.GTModule.imageFormat.Color16) |
-                    (format == NoritakeLib.GTModule.imageFormat.Color16HS) |
-                    (format == NoritakeLib.GTModule.imageFormat.Color24) |
-                    (format == NoritakeLib.GTModule.imageFormat.Color24Packed) |
-                    (format == NoritakeLib.GTModule.imageFormat.BMPFileFormat))
+                if ((format == QuaretiaLib.GTModule.imageFormat.Color12Bit) |
+                    (format == QuaretiaLib.GTModule.imageFormat.Color12bitPacked) |
+                    (format == QuaretiaLib.GTModule.imageFormat.Color16) |
+                    (format == QuaretiaLib.GTModule.imageFormat.Color16HS) |
+                    (format == QuaretiaLib.GTModule.imageFormat.Color24) |
+                    (format == QuaretiaLib.GTModule.imageFormat.Color24Packed) |
+                    (format == QuaretiaLib.GTModule.imageFormat.BMPFileFormat))
                 {
-                    format = NoritakeLib.GTModule.imageFormat.Color6bit;
+                    format = QuaretiaLib.GTModule.imageFormat.Color6bit;
                 }
             }
-            else if ((GT.NativeColorFormat == NoritakeLib.GTModule.imageFormat.Color12Bit) |
-                (GT.NativeColorFormat == NoritakeLib.GTModule.imageFormat.Color12bitPacked))
+            else if ((GT.NativeColorFormat == QuaretiaLib.GTModule.imageFormat.Color12Bit) |
+                (GT.NativeColorFormat == QuaretiaLib.GTModule.imageFormat.Color12bitPacked))
             {
-                if ((format == NoritakeLib.GTModule.imageFormat.Color16) |
-                    (format == NoritakeLib.GTModule.imageFormat.Color16HS) |
-                    (format == NoritakeLib.GTModule.imageFormat.Color24) |
-                    (format == NoritakeLib.GTModule.imageFormat.Color24Packed) |
-                    (format == NoritakeLib.GTModule.imageFormat.BMPFileFormat))
+                if ((format == QuaretiaLib.GTModule.imageFormat.Color16) |
+                    (format == QuaretiaLib.GTModule.imageFormat.Color16HS) |
+                    (format == QuaretiaLib.GTModule.imageFormat.Color24) |
+                    (format == QuaretiaLib.GTModule.imageFormat.Color24Packed) |
+                    (format == QuaretiaLib.GTModule.imageFormat.BMPFileFormat))
                 {
-                    format = NoritakeLib.GTModule.imageFormat.Color12Bit;
+                    format = QuaretiaLib.GTModule.imageFormat.Color12Bit;
                 }
             }
             else
-                if ((GT.NativeColorFormat == NoritakeLib.GTModule.imageFormat.Color16) |
-                (GT.NativeColorFormat == NoritakeLib.GTModule.imageFormat.Color16HS))
+                if ((GT.NativeColorFormat == QuaretiaLib.GTModule.imageFormat.Color16) |
+                (GT.NativeColorFormat == QuaretiaLib.GTModule.imageFormat.Color16HS))
             {
-                if ((format == NoritakeLib.GTModule.imageFormat.Color24) |
-                    (format == NoritakeLib.GTModule.imageFormat.Color24Packed) |
-                    (format == NoritakeLib.GTModule.imageFormat.BMPFileFormat))
+                if ((format == QuaretiaLib.GTModule.imageFormat.Color24) |
+                    (format == QuaretiaLib.GTModule.imageFormat.Color24Packed) |
+                    (format == QuaretiaLib.GTModule.imageFormat.BMPFileFormat))
                 {
-                    format = NoritakeLib.GTModule.imageFormat.Color16;
+                    format = QuaretiaLib.GTModule.imageFormat.Color16;
                 }
             }
 
@@ -1134,7 +857,7 @@ namespace GTPacker
             myBmp.UnlockBits(bmpData);
             switch (format)
             {
-                case NoritakeLib.GTModule.imageFormat.Monochrome:{
+                case QuaretiaLib.GTModule.imageFormat.Monochrome:{
                     for (int y = 0; y < sizeY; y++)
                     {
                         for (int x = 0; x < sizeX; x++)
@@ -1149,7 +872,7 @@ namespace GTPacker
                     bmp = myBmp;
                     break;
                 }
-                case NoritakeLib.GTModule.imageFormat.MonochromePacked:{
+                case QuaretiaLib.GTModule.imageFormat.MonochromePacked:{
                     for (int y = 0; y < sizeY; y++)
                     {
                         for (int x = 0; x < sizeX; x++)
@@ -1167,7 +890,7 @@ namespace GTPacker
                     bmp = myBmp;
                     break;
                 }
-                case NoritakeLib.GTModule.imageFormat.Color6bit:{
+                case QuaretiaLib.GTModule.imageFormat.Color6bit:{
                     for (int y = 0; y < sizeY; y++)
                     {
                         for (int x = 0; x < sizeX; x++)
@@ -1184,7 +907,7 @@ namespace GTPacker
                     bmp = myBmp;
                     break;
                 }
-                case NoritakeLib.GTModule.imageFormat.Color6bitPacked:{
+                case QuaretiaLib.GTModule.imageFormat.Color6bitPacked:{
                     for (int y = 0; y < sizeY; y++)
                     {
                         for (int x = 0; x < sizeX; x++)
@@ -1200,7 +923,7 @@ namespace GTPacker
                     bmp = myBmp;
                     break;
                 }
-                case NoritakeLib.GTModule.imageFormat.Color12Bit:{
+                case QuaretiaLib.GTModule.imageFormat.Color12Bit:{
                     for (int y = 0; y < sizeY; y++)
                     {
                         for (int x = 0; x < sizeX; x++)
@@ -1216,7 +939,7 @@ namespace GTPacker
                     bmp = myBmp;
                     break;
                 }
-                case NoritakeLib.GTModule.imageFormat.Color12bitPacked:{
+                case QuaretiaLib.GTModule.imageFormat.Color12bitPacked:{
                     for (int y = 0; y < sizeY; y++)
                     {
                         for (int x = 0; x < sizeX; x++)
@@ -1232,8 +955,8 @@ namespace GTPacker
                     bmp = myBmp;
                     break;
                 }
-                case NoritakeLib.GTModule.imageFormat.Color16:
-                case NoritakeLib.GTModule.imageFormat.Color16HS:{
+                case QuaretiaLib.GTModule.imageFormat.Color16:
+                case QuaretiaLib.GTModule.imageFormat.Color16HS:{
                     for (int y = 0; y < sizeY; y++)
                     {
                         for (int x = 0; x < sizeX; x++)
@@ -1261,12 +984,12 @@ namespace GTPacker
                     bmp = myBmp;
                     break;
                 }
-                case NoritakeLib.GTModule.imageFormat.BMPFileFormat:
+                case QuaretiaLib.GTModule.imageFormat.BMPFileFormat:
                     
-                case NoritakeLib.GTModule.imageFormat.Color24:
+                case QuaretiaLib.GTModule.imageFormat.Color24:
                     
 
-                case NoritakeLib.GTModule.imageFormat.Color24Packed:{
+                case QuaretiaLib.GTModule.imageFormat.Color24Packed:{
                     //not converted
                     break;
                 }
