@@ -480,7 +480,9 @@ namespace GTPacker
             // The canvas is the larger of the picture and the screen in each direction. A picture
             // smaller than the screen is therefore padded with black to the right and below.
             Bitmap tempBmp = new Bitmap(Math.Max(bmp.Width, GT.X), Math.Max(bmp.Height, GT.Y));
-            tempBmp.SetResolution(bmp.HorizontalResolution, bmp.VerticalResolution);
+            // A bitmap made in memory under Mono has no resolution (0 dpi), which SetResolution refuses.
+            if (bmp.HorizontalResolution > 0 && bmp.VerticalResolution > 0)
+                tempBmp.SetResolution(bmp.HorizontalResolution, bmp.VerticalResolution);
             Graphics gp = Graphics.FromImage(tempBmp);
             gp.FillRectangle(Brushes.Black, 0, 0, tempBmp.Width - 1, tempBmp.Height - 1);
             gp.DrawImage(bmp, 0, 0);

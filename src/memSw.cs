@@ -73,6 +73,8 @@ namespace GTPacker
         public DialogResult ShowDialog(bool japanese)
         {
             setLanguage(japanese);
+            // Mono keeps the last result of a reused form; Retry would loop in the caller.
+            DialogResult = DialogResult.None;
             return ShowDialog();
         }
 

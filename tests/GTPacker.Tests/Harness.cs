@@ -84,7 +84,7 @@ namespace GTPacker.Tests
                     done.Set();
                 }
             });
-            if (!done.Wait(TimeSpan.FromMinutes(3)))
+            if (!done.Wait(TimeSpan.FromSeconds(90)))
                 throw new TimeoutException("UI test did not finish");
             if (error != null)
                 ExceptionDispatchInfo.Capture(error).Throw();
@@ -253,8 +253,8 @@ namespace GTPacker.Tests
             {
                 while (true)
                 {
-                    TcpClient client = listener.AcceptTcpClient();
-                    new Thread(() => Serve(client)) { IsBackground = true }.Start();
+                    // One link at a time, in order, as a serial port carries it.
+                    Serve(listener.AcceptTcpClient());
                 }
             }
             catch (Exception) { }
