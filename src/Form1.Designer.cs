@@ -600,7 +600,8 @@ namespace GTPacker
             this.treeView1.Size = new System.Drawing.Size(194, 688);
             this.treeView1.TabIndex = 0;
             this.treeView1.ItemDrag += new System.Windows.Forms.ItemDragEventHandler(this.treeView1_ItemDrag);
-            this.treeView1.Click += new System.EventHandler(this.treeView1_Click_1);
+            // Mono raises Click before the clicked node is selected; on MouseUp it is.
+            this.treeView1.MouseUp += new System.Windows.Forms.MouseEventHandler(this.treeView1_Click_1);
             this.treeView1.DragDrop += new System.Windows.Forms.DragEventHandler(this.treeView1_DragDrop);
             this.treeView1.DragEnter += new System.Windows.Forms.DragEventHandler(this.treeView1_DragEnter);
             this.treeView1.DragOver += new System.Windows.Forms.DragEventHandler(this.treeView1_DragOver);
