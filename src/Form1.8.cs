@@ -112,14 +112,23 @@ namespace GTPacker
             newTree();
         }
 
-        private void openToolStripMenuItem_Click(object sender, EventArgs e)
+        /// <summary>
+        /// The file chosen in an open dialog showing filter, or null when none is.
+        /// </summary>
+        private string chooseFile(string filter)
         {
             OpenFileDialog dialog = new OpenFileDialog();
-            dialog.Filter = "Tree (*.nor;*.bin)|*.nor;*.bin|All files (*.*)|*.*";
-            if (dialog.ShowDialog() == DialogResult.OK)
+            dialog.Filter = filter;
+            return (dialog.ShowDialog() == DialogResult.OK) ? dialog.FileName : null;
+        }
+
+        private void openToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            string file = chooseFile("Tree (*.nor;*.bin)|*.nor;*.bin|All files (*.*)|*.*");
+            if (file != null)
             {
-                loadTree(dialog.FileName);
-                saveFileName = dialog.FileName;
+                loadTree(file);
+                saveFileName = file;
             }
         }
 
@@ -516,11 +525,10 @@ namespace GTPacker
 
         private void buttonOpenMapFile_Click(object sender, EventArgs e)
         {
-            OpenFileDialog dialog = new OpenFileDialog();
-            dialog.Filter = "Map file (*.txt)|*.txt|All files (*.*)|*.*";
-            if (dialog.ShowDialog() == DialogResult.OK)
+            string file = chooseFile("Map file (*.txt)|*.txt|All files (*.*)|*.*");
+            if (file != null)
             {
-                textBoxDebug.Text = File.ReadAllText(dialog.FileName, Encoding.UTF8);
+                textBoxDebug.Text = File.ReadAllText(file, Encoding.UTF8);
             }
         }
 
@@ -552,11 +560,10 @@ namespace GTPacker
 
         private void buttonFile2Disp_Click(object sender, EventArgs e)
         {
-            OpenFileDialog dialog = new OpenFileDialog();
-            dialog.Filter = "Binary (*.bin)|*.bin|All files (*.*)|*.*";
-            if (dialog.ShowDialog() == DialogResult.OK)
+            string file = chooseFile("Binary (*.bin)|*.bin|All files (*.*)|*.*");
+            if (file != null)
             {
-                sendBytes(File.ReadAllBytes(dialog.FileName));
+                sendBytes(File.ReadAllBytes(file));
             }
         }
         #endregion
@@ -564,14 +571,13 @@ namespace GTPacker
         #region Slideshow
         private void slidshowByMapToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            OpenFileDialog dialog = new OpenFileDialog();
-            dialog.Filter = "Map file (*.txt)|*.txt|All files (*.*)|*.*";
-            if (dialog.ShowDialog() != DialogResult.OK)
+            string file = chooseFile("Map file (*.txt)|*.txt|All files (*.*)|*.*");
+            if (file == null)
             {
                 return;
             }
             slideshowLines.Clear();
-            foreach (string line in File.ReadAllLines(dialog.FileName, Encoding.UTF8))
+            foreach (string line in File.ReadAllLines(file, Encoding.UTF8))
             {
                 // Image display commands are written in [..]; the font set-up uses {..}.
                 if (line.Trim().StartsWith("[") && line.Contains("]"))

@@ -92,6 +92,7 @@ namespace GTPacker.Tests
 
         private static void CloseDialogs(object sender, EventArgs e)
         {
+            System.IO.File.AppendAllText("/tmp/harness.log", DateTime.Now.ToString("ss.fff") + " tick " + string.Join(",", Application.OpenForms.Cast<Form>().Select(x => x.GetType().Name + ":" + x.Visible + ":" + x.Text)) + "\n");
             foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
             {
                 if (f is Form1 || !f.Visible || (OnForm != null && OnForm(f)))

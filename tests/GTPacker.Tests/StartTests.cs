@@ -61,6 +61,7 @@ namespace GTPacker.Tests
             // A missing folder ends quietly, with no window and nothing copied.
             Assert.Equal(0, Collect(Path.Combine(root, "missing")).ExitCode);
             Assert.Equal(3, Directory.GetFiles(copy).Length);
+            Directory.Delete(root, true);
         }
 
         [Fact]
