@@ -64,6 +64,9 @@ namespace GTPacker.Tests
                 Messages.Clear();
                 FileAnswers.Clear();
                 OnForm = null;
+                // Mono's file dialogs remember recent files and the last folder across runs; a
+                // folder removed since then stalls them, so each test starts with none.
+                typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig").GetMethod("RemoveClass", All).Invoke(null, new object[] { "FileDialog" });
                 Environment.SetEnvironmentVariable("QUARETIA_DISPLAY", "127.0.0.1:1");
                 if (closer == null)
                 {
@@ -81,6 +84,9 @@ namespace GTPacker.Tests
                         f.Close();
                         f.Dispose();
                     }
+                    Directory.SetCurrentDirectory(Path.GetTempPath());
+                    try { Directory.Delete(directory, true); }
+                    catch (IOException) { }
                     done.Set();
                 }
             });
@@ -92,7 +98,6 @@ namespace GTPacker.Tests
 
         private static void CloseDialogs(object sender, EventArgs e)
         {
-            System.IO.File.AppendAllText("/tmp/harness.log", DateTime.Now.ToString("ss.fff") + " tick " + string.Join(",", Application.OpenForms.Cast<Form>().Select(x => x.GetType().Name + ":" + x.Visible + ":" + x.Text)) + "\n");
             foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
             {
                 if (f is Form1 || !f.Visible || (OnForm != null && OnForm(f)))
@@ -101,15 +106,18 @@ namespace GTPacker.Tests
                 FileDialog dialog = owner == null ? null : owner.GetValue(f) as FileDialog;
                 if (dialog != null)
                 {
-                    string answer = FileAnswers.Count > 0 ? FileAnswers.Dequeue() : null;
-                    if (answer == null)
+                    // Answered after this tick, so that a message box the dialog opens is closed too.
+                    if (f.Tag == null)
                     {
-                        Invoke(dialog, "OnClickCancelButton", null, EventArgs.Empty);
-                    }
-                    else
-                    {
-                        ((ComboBox)Get(dialog, "fileNameComboBox")).Text = answer;
-                        Invoke(dialog, "OnClickOpenSaveButton", null, EventArgs.Empty);
+                        f.Tag = "answered";
+                        string answer = FileAnswers.Count > 0 ? FileAnswers.Dequeue() : null;
+                        f.BeginInvoke((Action)(() =>
+                        {
+                            if (answer != null)
+                                ((ComboBox)Get(dialog, "fileNameComboBox")).Text = answer;
+                            Invoke(dialog, answer == null ? "OnClickCancelButton" : "OnClickOpenSaveButton", null, EventArgs.Empty);
+                            f.Tag = null;
+                        }));
                     }
                     continue;
                 }

@@ -219,10 +219,10 @@ namespace GTPacker.Tests
                     Click(form, imageRam.Nodes[0]);
                     Assert.True(PumpUntil(() => display.Received.Length > sent.Length + 3 * slice));
                     Invoke(form, "buttonAbort_Click", null, EventArgs.Empty);
-                    Pump(500);
-                    int second = display.Received.Length - sent.Length;
-                    Assert.True(second < 100 * slice);
-                    Assert.Equal(8, second % slice);
+                    // The stream ends by closing its port.
+                    Assert.True(PumpUntil(() => Get<QuaretiaUSBCOM.CommunicationPort>(form, "previewCom").disposed));
+                    Assert.True(PumpUntil(() => (display.Received.Length - sent.Length) % slice == 8));
+                    Assert.True(display.Received.Length - sent.Length < 100 * slice);
                 }
             });
         }
