@@ -437,7 +437,7 @@ namespace GTPacker
 
                                 // Option allowed: removing nodes:
                                 if ((e.Effect & DragDropEffects.Move) == DragDropEffects.Move)
-                                    tree.Nodes.Remove(nodeToDrop);
+                                    nodeToDrop.Remove();
                             }
                         }
                     }

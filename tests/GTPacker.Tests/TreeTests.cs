@@ -37,6 +37,13 @@ namespace GTPacker.Tests
             return node.Nodes.Cast<TreeNode>().Select(n => n.Text + "/" + n.ImageIndex).ToArray();
         }
 
+        private static void DragNode(Form1 form, TreeNode node, TreeNode target, DragDropEffects effect)
+        {
+            TreeView tree = Get<TreeView>(form, "treeView1");
+            Point at = tree.PointToScreen(new Point(target.Bounds.X + 2, target.Bounds.Y + 2));
+            Invoke(form, "treeView1_DragDrop", tree, new DragEventArgs(new DataObject(node), 0, at.X, at.Y, DragDropEffects.All, effect));
+        }
+
         [Fact]
         public void J3_DropFollowsAddNodeRulesAndDeleteKeepsRoots()
         {
@@ -79,13 +86,19 @@ namespace GTPacker.Tests
                 Drop(form, folder.Nodes[2], Picture(dir, "w.png", 4, 4, Color.Blue));
                 Assert.Equal("w.png", folder.Nodes[4].Text);
 
+                // Dragging a node onto a folder moves it there; with Ctrl (Copy) the original stays.
                 TreeView tree = Get<TreeView>(form, "treeView1");
+                DragNode(form, imageRam.Nodes[1], gpram, DragDropEffects.Copy);
+                DragNode(form, imageRam.Nodes[0], gpram, DragDropEffects.Move);
+                Assert.Equal(new[] { "n.txt/3" }, Children(imageRam));
+                Assert.Equal(new[] { "pics/1", "n.txt/3", "a.png/2" }, Children(gpram));
+
                 tree.SelectedNode = macro;
                 Invoke(form, "deleteToolStripMenuItem_Click", null, EventArgs.Empty);
                 Assert.Equal(5, tree.Nodes.Count);
                 tree.SelectedNode = folder;
                 Invoke(form, "deleteToolStripMenuItem_Click", null, EventArgs.Empty);
-                Assert.Equal(0, gpram.Nodes.Count);
+                Assert.Equal(new[] { "n.txt/3", "a.png/2" }, Children(gpram));
 
                 Invoke(form, "newToolStripMenuItem_Click", null, EventArgs.Empty);
                 Assert.True(tree.Nodes.Cast<TreeNode>().All(n => n.Nodes.Count == 0));
