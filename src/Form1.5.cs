@@ -524,30 +524,7 @@ namespace GTPacker
             cfgFile = fullpath + "tree.bin";
             if (File.Exists(cfgFile))
             { File.Delete(cfgFile); }
-            // Unlike config.txt, tree.bin is written without a byte order mark. Its first line is
-            // the version header "Ver0876".
-            sWriter = new StreamWriter(cfgFile, false, new UTF8Encoding(false));
-            sWriter.Write("Ver0876\r\n");
-
-            // Only top-level nodes are written here; saveTree writes the children. Every node's
-            // Tag must be a Folder, or the cast throws while the form is closing.
-            foreach (TreeNode n in this.treeView1.Nodes)
-            {
-                // One line per node: level, image index, format, start address, text, name, width,
-                // height, ending in a trailing comma. A comma inside the node text or name would
-                // add a field.
-                sWriter.WriteLine(n.Level + "," + n.ImageIndex + "," + ((Folder)n.Tag).imageFormat
-                    + "," + ((Folder)n.Tag).startAddress + "," + n.Text
-                    +  "," + n.Name + "," + ((Folder)n.Tag).width + ","
-                    + ((Folder)n.Tag).height + "," );
-                if (n.GetNodeCount(false) > 0)
-                {
-                    this.saveTree(n , sWriter);
-                }
-
-            }
-            sWriter.Close();
-            sWriter.Dispose();
+            saveTreeFile(cfgFile);
         }
 
         void chengeLang_JPN()

@@ -93,7 +93,8 @@ namespace GTPacker
         }
 
         /// <summary>
-        /// Writes the whole tree to file in the format of tree.bin.
+        /// Writes the whole tree to file, as tree.bin: without a byte order mark, "Ver0876" first,
+        /// then every node's line. Every node's Tag must be a Folder.
         /// </summary>
         private void saveTreeFile(string file)
         {
