@@ -135,7 +135,7 @@ namespace GTPacker
 
         private void saveTreeToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            saveTreeFile(saveFileName);
+            saveTreeFile(Path.ChangeExtension(saveFileName, ".nor"));
         }
 
         private void saveToolStripMenuItem_Click(object sender, EventArgs e)

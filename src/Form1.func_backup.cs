@@ -992,7 +992,8 @@ namespace GTPacker
                     
 
                 case QuaretiaLib.GTModule.imageFormat.Color24Packed:{
-                    //not converted
+                    //not converted, only resized
+                    bmp = myBmp;
                     break;
                 }
             }

@@ -70,6 +70,10 @@ namespace GTPacker.Tests
                 ((Folder)folder.Tag).imageFormat = GTModule.imageFormat.NativeFormat;
                 Assert.StartsWith("Original Image Size\r\n800 x 480", Preview(form, folder.Nodes[0]));
                 Assert.Equal(Color.FromArgb(128, 128, 128), ((Bitmap)picture.Image).GetPixel(400, 240));
+
+                // X Compensate squeezes a picture kept in the default model's own 24-bit colour too.
+                Get<ComboBox>(form, "comboBoxCompensate").SelectedIndex = 0;
+                Assert.EndsWith("Compensated Size\r\n837 x 10", Preview(form, imageRam.Nodes[1]));
             });
         }
 

@@ -199,6 +199,17 @@ namespace GTPacker.Tests
                 FileAnswers.Enqueue(file);
                 Invoke(next, "openToolStripMenuItem_Click", null, EventArgs.Empty);
                 Assert.Equal(before, Describe(Get<TreeView>(next, "treeView1").Nodes));
+
+                // Save Tree after an export writes the tree beside the .bin, not over it.
+                string output = Path.Combine(dir, "out.bin");
+                Get<CheckBox>(next, "checkBoxGPRAM").Checked = true;
+                FileAnswers.Enqueue(output);
+                Invoke(next, "buttonMap_Click", null, EventArgs.Empty);
+                byte[] exported = File.ReadAllBytes(output);
+                Invoke(next, "saveTreeToolStripMenuItem_Click", null, EventArgs.Empty);
+                Assert.Equal(13 + 5, exported.Length);
+                Assert.Equal(exported, File.ReadAllBytes(output));
+                Assert.Equal(File.ReadAllBytes(file), File.ReadAllBytes(Path.Combine(dir, "out.nor")));
             });
         }
 
