@@ -314,6 +314,8 @@ namespace GTPacker
                     }
                 }
             }
+            manageObjCol.Dispose();
+            mcPnPEntity.Dispose();
             if (alDeviceName.Count > 0)
             {
                 return (string[])alDeviceName.ToArray(typeof(string));
@@ -448,7 +450,8 @@ namespace GTPacker
         /// <summary>
         /// This writes the converted image at memoryAddress, moves memoryAddress forward, and
         /// returns the size in bytes. On any error it returns 0 and sets XX and YY to 0. The caught
-        /// IndexOutOfRange leaves the image cut short once memoryImage is full.
+        /// IndexOutOfRange (ArgumentException for packed rows and BMP files) leaves the image cut
+        /// short once memoryImage is full, with memoryAddress still moved past its end.
         /// </summary>
         private int getSizeOfImage(string path, GTModule.imageFormat format, out int XX, out int YY, int width, int height)
         {
@@ -462,6 +465,7 @@ namespace GTPacker
             try
             {
                 Bitmap bmp = new Bitmap(path);
+                Bitmap fileBmp = bmp;
                 System.Drawing.RotateFlipType rft = System.Drawing.RotateFlipType.RotateNoneFlipNone;
                 foreach (System.Drawing.Imaging.PropertyItem p in bmp.PropertyItems)
                 {
@@ -707,9 +711,11 @@ namespace GTPacker
                                         sr.Read(memoryImage, memoryAddress, total_bytes);
                                         memoryAddress += (int)total_bytes;
                                     }
-                                    catch (IndexOutOfRangeException)
+                                    catch (ArgumentException)
                                     {
+                                        memoryAddress += (int)total_bytes;
                                     }
+                                    sr.Close();
                                 }
                                 catch (System.IO.FileNotFoundException)
                                 {
@@ -793,8 +799,9 @@ namespace GTPacker
                                     Array.Copy(p, l, this.memoryImage, memoryAddress, bmp.Width - l);
                                     memoryAddress += bmp.Width - l;
                                 }
-                                catch (IndexOutOfRangeException)
+                                catch (ArgumentException)
                                 {
+                                    memoryAddress += bmp.Width - l;
                                 }
                             }
                             break;
@@ -859,8 +866,9 @@ namespace GTPacker
                                     Array.Copy(p, l, this.memoryImage, memoryAddress, bmp.Width * 2 - l);
                                     memoryAddress += bmp.Width * 2 - l;
                                 }
-                                catch (IndexOutOfRangeException)
+                                catch (ArgumentException)
                                 {
+                                    memoryAddress += bmp.Width * 2 - l;
                                 }
                             }
                             break;
@@ -932,13 +940,16 @@ namespace GTPacker
                                     Array.Copy(p, l, this.memoryImage, memoryAddress, bmp.Width * 4 - l);
                                     memoryAddress += bmp.Width * 4 - l;
                                 }
-                                catch (IndexOutOfRangeException)
+                                catch (ArgumentException)
                                 {
+                                    memoryAddress += bmp.Width * 4 - l;
                                 }
                             }
                             break;
                         }
                 }
+                fileBmp.Dispose();
+                bmp.Dispose();
             }
             catch
             {
@@ -980,6 +991,7 @@ namespace GTPacker
                             {
                                 MessageBox.Show("Fail to read file. File maybe too large.\r\n" + path.Substring(path.LastIndexOf("\\") + 1));
                             }
+                            sr.Close();
                         }
                         catch (System.IO.FileNotFoundException)
                         {
@@ -1027,6 +1039,7 @@ namespace GTPacker
                 {
                     MessageBox.Show("Fail to read file. File maybe too large.\r\n" + path.Substring(path.LastIndexOf("\\") + 1));
                 }
+                sr.Close();
                 return total_bytes;
             }
             catch

@@ -257,7 +257,7 @@ namespace GTPacker
 							Map.Append("}\r\n");
 
 							sendData = GT.UserFontAddAndSize(memoryAddress - size_tmp,
-							size, out sendSize);
+							size_tmp, out sendSize);
 							Map.Append("//      User Font Address and Size Set\r\n        " + indentSpace + "{");
 							for(int i = 0; i < sendSize; i ++)
 							{
@@ -395,12 +395,14 @@ namespace GTPacker
 
 						Map.Append(memoryAddress.ToString("X8") + "h" + indentSpace + node.Text + "\r\n");
 						
+						int	childStart = memoryAddress;
 						int	tmp = packSizeSum0827(node, nest, startAddress);
 
 						// The recursive call returns the last address it used, inclusive, not a
-						// size. Example: child starts at 0x2000 and returns 0x20FF, so it adds
-						// 0x100 bytes.
-						size += tmp - startAddress + 1;
+						// size, so the child's size is how far memoryAddress moved from where the
+						// child began. Example: child starts at 0x2000 and leaves memoryAddress at
+						// 0x2100, so it adds 0x100 bytes; an empty folder adds nothing.
+						size += memoryAddress - childStart;
                        
 						baseAddress = Math.Max(baseAddress, tmp);
 						
@@ -752,12 +754,13 @@ namespace GTPacker
 					for(j = 0; j < usedMemL.Count; j += 2)
 					{
 						// A block that begins right after block i ends is absorbed: i takes over
-						// its end and the absorbed block collapses to start == end. The outer loop
-						// repeats until no more joins happen.
-						if((int)usedMemL[j] == edc)
+						// its end and the absorbed block collapses to end == start - 1, the form
+						// of a zero-sized block, which neither absorbs nor is absorbed. The outer
+						// loop repeats until no more joins happen.
+						if((int)usedMemL[j] == edc && edc > stc && (int)usedMemL[j + 1] >= (int)usedMemL[j])
 						{
 							usedMemL[i + 1] = (int)usedMemL[j + 1];
-							usedMemL[j + 1] = (int)usedMemL[j];
+							usedMemL[j + 1] = (int)usedMemL[j] - 1;
 							loop = true;
 						}
 					}
@@ -766,7 +769,7 @@ namespace GTPacker
 			// remove 0 sized block
 			for(i = 0; i < usedMemL.Count; i += 2)
 			{
-				if((int)usedMemL[i] != (int)usedMemL[i + 1])
+				if((int)usedMemL[i] <= (int)usedMemL[i + 1])
 				{	// add to new list
 					artmp.Add((int)usedMemL[i]);
 					artmp.Add((int)usedMemL[i + 1]);

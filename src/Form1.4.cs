@@ -108,7 +108,7 @@ namespace GTPacker
                 // another extension still ends in bin or hex.
                 saveFileName = dialogSaveFile.FileName;
 
-                if (saveFileName.LastIndexOf(".") >= 0)
+                if (Path.GetFileName(saveFileName).LastIndexOf(".") >= 0)
                 {
                     saveFileName = saveFileName.Substring(0, saveFileName.LastIndexOf(".") + 1) + extension;
                 }
@@ -484,7 +484,7 @@ namespace GTPacker
                             {
                                 Map.Append("//  from " + ((int)usedMemList[i]).ToString("X")
                                             + "h to " + ((int)usedMemList[i + 1]).ToString("X")
-                                            + toString((int)usedMemList[i + 1] - (int)usedMemList[i] + 1, "D10") + "h\r\n");
+                                            + "h " + toString((int)usedMemList[i + 1] - (int)usedMemList[i] + 1, "D10") + "bytes\r\n");
 
                                 statusMessage += "  from " + ((int)usedMemList[i]).ToString("X")
                                            + "h to " + ((int)usedMemList[i + 1]).ToString("X")
@@ -496,7 +496,7 @@ namespace GTPacker
 
                         if (packSize >= GT.Capacity_GPROM)
                         {
-                            statusMessage += "Memory out of range. \r\n upto " + packSize.ToString() + "h is used.";
+                            statusMessage += "Memory out of range. \r\n upto " + packSize.ToString("X") + "h is used.";
 
                             Map.Append("--------    Memory out of range    --------\r\n");
                         }
@@ -608,24 +608,36 @@ namespace GTPacker
                                                     // "&h" prefix means hex, anything else is tried as
                                                     // decimal, and unparseable tokens become 0. The cast
                                                     // keeps only the low 8 bits, so decimal 300 becomes
-                                                    // 44.
-                                                    if (fword.Substring(fword.Length - 1) == "h")
+                                                    // 44. Adjacent separators (", ") give empty words,
+                                                    // which add nothing.
+                                                    if (fword.Length == 0)
                                                     {
-                                                        // Convert.ToInt16 with base 16 accepts up to four
-                                                        // hex digits. "ffff" gives -1, which becomes FFh
-                                                        // after the byte cast.
-                                                        data.Add((byte)Convert.ToInt16(fword.Substring(0, fword.Length - 1), 16));
+                                                        continue;
+                                                    }
+                                                    try
+                                                    {
+                                                        if (fword.Substring(fword.Length - 1) == "h")
+                                                        {
+                                                            // Convert.ToInt16 with base 16 accepts up to four
+                                                            // hex digits. "ffff" gives -1, which becomes FFh
+                                                            // after the byte cast.
+                                                            data.Add((byte)Convert.ToInt16(fword.Substring(0, fword.Length - 1), 16));
 
+                                                        }
+                                                        else if (fword.Length >= 2 && (fword.Substring(0, 2) == "0x" || fword.Substring(0, 2) == "&h"))
+                                                        {
+                                                            data.Add((byte)Convert.ToInt16(fword.Substring(2), 16));
+                                                        }
+                                                        else if (int.TryParse(fword, out fileSize))
+                                                        {
+                                                            data.Add((byte)fileSize);
+                                                        }
+                                                        else
+                                                        {
+                                                            data.Add(0);
+                                                        }
                                                     }
-                                                    else if (fword.Length >= 2 && (fword.Substring(0, 2) == "0x" || fword.Substring(0, 2) == "&h"))
-                                                    {
-                                                        data.Add((byte)Convert.ToInt16(fword.Substring(2), 16));
-                                                    }
-                                                    else if (int.TryParse(fword, out fileSize))
-                                                    {
-                                                        data.Add((byte)fileSize);
-                                                    }
-                                                    else
+                                                    catch
                                                     {
                                                         data.Add(0);
                                                     }
@@ -694,45 +706,54 @@ namespace GTPacker
                                     Map.Append("// Hex Data      ").Append(fileName.Substring(fileName.LastIndexOf("\\") + 1));
                                     bool invalidhex = false;
                                     StreamReader dataFile = new StreamReader(fileName, System.Text.Encoding.ASCII);
-                                    while (!dataFile.EndOfStream)
+                                    try
                                     {
-                                        string fline = dataFile.ReadLine().Trim().ToLower();
-                                        if (fline.Length > 3)
+                                        while (!dataFile.EndOfStream)
                                         {
-                                            if (fline.StartsWith(":"))
+                                            string fline = dataFile.ReadLine().Trim().ToLower();
+                                            if (fline.Length > 3)
                                             {
-                                                // Intel HEX record layout: byte count at offset 1,
-                                                // address at 3–6, record type at 7–8, data from 9,
-                                                // then the checksum byte. Only type 00 records are
-                                                // taken. Their addresses are ignored and the data is
-                                                // concatenated in file order.
-                                                dataSize = int.Parse(fline.Substring(1, 2), System.Globalization.NumberStyles.HexNumber);
-                                                int sum = dataSize;
-                                                if (int.Parse(fline.Substring(7, 2), System.Globalization.NumberStyles.HexNumber) == 0)
+                                                if (fline.StartsWith(":"))
                                                 {
-                                                    int i;
-                                                    for (i = 0; i < dataSize; i++)
+                                                    // Intel HEX record layout: byte count at offset 1,
+                                                    // address at 3–6, record type at 7–8, data from 9,
+                                                    // then the checksum byte. Only type 00 records are
+                                                    // taken. Their addresses are ignored and the data is
+                                                    // concatenated in file order.
+                                                    dataSize = int.Parse(fline.Substring(1, 2), System.Globalization.NumberStyles.HexNumber);
+                                                    int sum = dataSize;
+                                                    if (int.Parse(fline.Substring(7, 2), System.Globalization.NumberStyles.HexNumber) == 0)
                                                     {
-                                                        byte tempdata = (byte)int.Parse(fline.Substring(i * 2 + 9, 2), System.Globalization.NumberStyles.HexNumber);
-                                                        sum += tempdata;
-                                                        data.Add(tempdata);
-                                                    }
-                                                    // The record is valid when the count, both address
-                                                    // bytes, the type (always 0 here), the data and the
-                                                    // checksum add up to a multiple of 256. For example,
-                                                    // ":0100000041BE" sums to 01+41+BE = 100h, so the
-                                                    // low byte is 0.
-                                                    sum += int.Parse(fline.Substring(3, 2), System.Globalization.NumberStyles.HexNumber) +
-                                                            int.Parse(fline.Substring(5, 2), System.Globalization.NumberStyles.HexNumber) +
-                                                            int.Parse(fline.Substring(i * 2 + 9, 2), System.Globalization.NumberStyles.HexNumber);
+                                                        int i;
+                                                        for (i = 0; i < dataSize; i++)
+                                                        {
+                                                            byte tempdata = (byte)int.Parse(fline.Substring(i * 2 + 9, 2), System.Globalization.NumberStyles.HexNumber);
+                                                            sum += tempdata;
+                                                            data.Add(tempdata);
+                                                        }
+                                                        // The record is valid when the count, both address
+                                                        // bytes, the type (always 0 here), the data and the
+                                                        // checksum add up to a multiple of 256. For example,
+                                                        // ":0100000041BE" sums to 01+41+BE = 100h, so the
+                                                        // low byte is 0.
+                                                        sum += int.Parse(fline.Substring(3, 2), System.Globalization.NumberStyles.HexNumber) +
+                                                                int.Parse(fline.Substring(5, 2), System.Globalization.NumberStyles.HexNumber) +
+                                                                int.Parse(fline.Substring(i * 2 + 9, 2), System.Globalization.NumberStyles.HexNumber);
 
-                                                    if ((sum & 0xFF) != 0)
-                                                    {
-                                                        invalidhex = true;
+                                                        if ((sum & 0xFF) != 0)
+                                                        {
+                                                            invalidhex = true;
+                                                        }
                                                     }
                                                 }
                                             }
                                         }
+                                    }
+                                    catch
+                                    {
+                                        // A record cut short or holding a non-hex digit makes
+                                        // the file invalid too.
+                                        invalidhex = true;
                                     }
 
                                     dataFile.Close();
@@ -818,9 +839,10 @@ namespace GTPacker
 
                                 // If a loaded file ends with this exact 7-byte sequence, 2048 zero
                                 // bytes are appended after it and counted in dataCount. The check
-                                // reads data, so it only applies to dat, hex and c/cpp content.
-                                // For bin files data stays empty.
-                                if (data.Count >= 7 && fileStream != null)
+                                // reads data, so it only applies to dat, hex and c/cpp content
+                                // that was written; a rejected file left the stream closed. For
+                                // bin files data stays empty.
+                                if (data.Count >= 7 && fileStream.CanWrite)
                                 {
                                     byte[] temo = data.ToArray();
                                     fileSize = data.Count;

@@ -707,6 +707,7 @@ namespace GTPacker
             labelStartAddress.Text = "Start Address";
             labelStartAdd.Text = "Start Address";
             ToolCannotBeFound = "Tool not found.";
+            macroDataFileNotFound = "Macro Data File Not Found.";
             vCOMMapClearToolStripMenuItem.Text = "Reset VCOM USB Mapping";
             toolStripMenuItem5.Text = "Change Touch Threshold";
 

@@ -19,8 +19,8 @@ namespace GTPacker
         /// </summary>
         private void timerReadout_Tick(object sender, EventArgs e)
         {
-            // The null check covers only the first run. After a flush, readoutString becomes an
-            // empty string and not null, so this prefix is not restored.
+            // The null check covers only the first run. After a flush, readoutString is set to
+            // "\r\nTEXT: " and not null, so this prefix is not restored.
             if (readoutString == null)
                 readoutString = "text: ";
 
@@ -82,13 +82,13 @@ namespace GTPacker
             }
             catch { }
             // When anything was read, the partial text line is flushed and followed by a blank
-            // line. readoutString is left empty rather than set back to "\r\nTEXT: ", so the next
-            // tick with data fills it from there.
+            // line. readoutString is set back to "\r\nTEXT: ", so the next tick's text column
+            // starts on a line of its own.
             if (updated)
             {
                 readoutDigit = 0;
                 textBoxReadOut.AppendText(readoutString);
-                readoutString = "";
+                readoutString = "\r\nTEXT: ";
                 textBoxReadOut.AppendText("\r\n\r\n");
             }
         }
@@ -182,6 +182,9 @@ namespace GTPacker
         private void treeView1_Click_1(object sender, EventArgs e)
         {
             TreeNode node = treeView1.SelectedNode;
+            // A click with no node selected (after File > New, for example) changes nothing.
+            if (node == null)
+                return;
 
             // Nodes inside Design_Folder cannot be renamed and have no context menu. The && binds
             // tighter than ||, so a node qualifies if it is Design_Folder itself or its direct

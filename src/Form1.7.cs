@@ -102,7 +102,9 @@ namespace GTPacker
             // 画像サイズのリサイズ
             if (imageSize.Width > 0 && imageSize.Height > 0)
             {
-                bmp = new Bitmap(bmp, imageSize);
+                Bitmap loaded = bmp;
+                bmp = new Bitmap(loaded, imageSize);
+                loaded.Dispose();
             }
 
             // プレビュー画像の移動、変更
@@ -140,9 +142,17 @@ namespace GTPacker
             {
                 bmp = await previewPicture3(myTicket, bmp, format, comboBox1.Text);
             }
-            catch
+            catch (Exception ex)
             {
-                
+                // A failed conversion or write is shown in place of the sizes, and the newest
+                // preview closes the port as the streaming path does.
+                previewText = ex.Message;
+                buttonAbort.Visible = false;
+                if (myTicket == previewTicketNumber && previewCom != null)
+                {
+                    previewCom.Close();
+                    previewCom.Dispose();
+                }
             }
             pictureBoxPreview.Cursor = Cursors.Default;
             // The box is sized again because conversion and frame trimming change the bitmap's

@@ -484,7 +484,7 @@ namespace GTPacker
             if (bmp.HorizontalResolution > 0 && bmp.VerticalResolution > 0)
                 tempBmp.SetResolution(bmp.HorizontalResolution, bmp.VerticalResolution);
             Graphics gp = Graphics.FromImage(tempBmp);
-            gp.FillRectangle(Brushes.Black, 0, 0, tempBmp.Width - 1, tempBmp.Height - 1);
+            gp.FillRectangle(Brushes.Black, 0, 0, tempBmp.Width, tempBmp.Height);
             gp.DrawImage(bmp, 0, 0);
             gp.Dispose();
             bmp = tempBmp;
@@ -561,8 +561,6 @@ namespace GTPacker
 
 
 
-            // The resized copy is used only by the branches that assign it back to bmp. For the
-            // 24-bit and BMP formats, bmp keeps its original size.
             Bitmap myBmp = new Bitmap(bmp, sizeX, sizeY);
             // "Native" is resolved to the module's own format before the cap is applied.
             if (format == QuaretiaLib.GTModule.imageFormat.NativeFormat){
@@ -765,7 +763,8 @@ namespace GTPacker
 
 
                     case QuaretiaLib.GTModule.imageFormat.Color24Packed:{
-                    //not converted
+                    //not converted, only resized
+                    bmp = myBmp;
                     break;
                 }
             }

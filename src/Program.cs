@@ -63,7 +63,8 @@ namespace GTPacker
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             // With a folder argument the tool copies files and exits without showing the form. Any
-            // exception, such as a missing folder, also ends it silently.
+            // exception, such as a missing folder, goes to the error output and ends it with exit
+            // code 1, still with no window.
             if (args.Length > 0)
             {
                 try
@@ -80,8 +81,10 @@ namespace GTPacker
 
 
                 }
-                catch
+                catch (Exception ex)
                 {
+                    Console.Error.WriteLine(ex.Message);
+                    Environment.ExitCode = 1;
                     return;
                 }
             }

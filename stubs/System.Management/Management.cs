@@ -16,6 +16,10 @@ namespace System.Management
         {
             return new ManagementObjectCollection();
         }
+
+        public void Dispose()
+        {
+        }
     }
 
     public class ManagementObjectCollection : IEnumerable
@@ -23,6 +27,10 @@ namespace System.Management
         public IEnumerator GetEnumerator()
         {
             return new ManagementObject[0].GetEnumerator();
+        }
+
+        public void Dispose()
+        {
         }
     }
 

@@ -53,7 +53,7 @@ namespace GTPacker.Tests
                 Folder(form, Root(form, "tnFROM2"), "pages", 0xFFF0, F("page.bin", page));
                 Drop(form, Root(form, "tnGPRAM"), TreeTests.FileOf(dir, "doc.txt", "HELLO"));
                 Drop(form, Root(form, "tnMACRO"),
-                    TreeTests.FileOf(dir, "a.dat", "' setup\r\nprt 1fh,28h 0x41 65\r\nprt\r\n"),
+                    TreeTests.FileOf(dir, "a.dat", "' setup\r\nprt 1fh,28h 0x41 65\r\nprt\r\nprt 1gh, 2\r\n"),
                     TreeTests.FileOf(dir, "b.hex", ":03000000010203F7\r\n:00000001FF\r\n"),
                     TreeTests.FileOf(dir, "c.c", "const char d[] = {0x0a, 0x0B,\r\n 0x0c\r\n};\r\n"));
                 Check(form, "checkBoxImageRam", "checkBoxFROM2", "checkBoxGPRAM", "checkBoxMacroMem");
@@ -72,7 +72,7 @@ namespace GTPacker.Tests
                 expected.AddRange(page.Skip(0x10));
                 expected.AddRange(Bytes(0x1F, 0x28, 0x65, 0x30, 0x00, 0, 0, 0, 0, 5, 0, 0, 0));
                 expected.AddRange(Encoding.ASCII.GetBytes("HELLO"));
-                expected.AddRange(Bytes(0x1F, 0x28, 0x41, 65, 1, 2, 3, 0x0A, 0x0B, 0x0C));
+                expected.AddRange(Bytes(0x1F, 0x28, 0x41, 65, 0, 2, 1, 2, 3, 0x0A, 0x0B, 0x0C));
                 Assert.Equal(expected.ToArray(), File.ReadAllBytes(output));
 
                 string map = File.ReadAllText(Path.Combine(dir, "out.txt"));
@@ -80,6 +80,14 @@ namespace GTPacker.Tests
                 Assert.Contains("[1Fh 28h 66h 31h 00h 00h 00h 00h 00h 04h 00h 04h 00h 02h 00h 18h ]", map);
                 Assert.Contains("3bytes loaded.", map);
                 Assert.StartsWith("Data Area (Image RAM)", Messages.Single());
+
+                // A name typed without extension in a folder whose name has a dot.
+                string dotted = Path.Combine(dir, "v1.2");
+                Directory.CreateDirectory(dotted);
+                FileAnswers.Enqueue(Path.Combine(dotted, "again"));
+                Invoke(form, "buttonMap_Click", null, EventArgs.Empty);
+                Assert.Equal(expected.ToArray(), File.ReadAllBytes(Path.Combine(dotted, "again.bin")));
+                Assert.True(File.Exists(Path.Combine(dotted, "again.txt")));
             });
         }
 
@@ -93,12 +101,12 @@ namespace GTPacker.Tests
                 TreeNode gpram = Root(form, "tnGPRAM");
                 Folder(form, gpram, "one", 0x100, F("x.bin", new byte[5]));
                 Folder(form, gpram, "two", 0x100, F("y.bin", new byte[5]));
-                Drop(form, Root(form, "tnMACRO"), TreeTests.FileOf(dir, "bad.hex", ":03000000010203F8\r\n"));
+                Drop(form, Root(form, "tnMACRO"), TreeTests.FileOf(dir, "bad.hex", ":03000000010203F8\r\n"), TreeTests.FileOf(dir, "cut.hex", ":0300000001\r\n"));
                 Check(form, "checkBoxGPRAM", "checkBoxMacroMem");
                 Invoke(form, "compile", true);
                 string map = Get<TextBox>(form, "textBoxDebug").Text;
                 Assert.Contains("Data overlap is detected", map);
-                Assert.Contains("File load error", map);
+                Assert.Equal(2, map.Split(new[] { "File load error" }, StringSplitOptions.None).Length - 1);
                 Assert.Equal(2 * (13 + 5), File.ReadAllBytes("temp.bin").Length);
 
                 // An area past its capacity writes nothing for it.

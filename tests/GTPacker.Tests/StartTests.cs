@@ -27,15 +27,14 @@ namespace GTPacker.Tests
             });
         }
 
-        private static Process Collect(string folder)
+        private static Process Collect(string folder, out string errors)
         {
             ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "GTPacker.exe") + "\" \"" + folder + "\"");
             start.UseShellExecute = false;
             start.RedirectStandardError = true;
             Process process = Process.Start(start);
-            string errors = process.StandardError.ReadToEnd();
+            errors = process.StandardError.ReadToEnd();
             Assert.True(process.WaitForExit(60000));
-            Assert.True(process.ExitCode == 0, errors);
             return process;
         }
 
@@ -52,14 +51,17 @@ namespace GTPacker.Tests
             File.WriteAllText(Path.Combine(folder, "a", "same.txt"), "second");
             File.WriteAllText(Path.Combine(folder, "b", "two.txt"), "2");
 
-            Assert.Equal(0, Collect(folder).ExitCode);
+            string errors;
+            Assert.True(Collect(folder, out errors).ExitCode == 0, errors);
 
             string copy = Path.Combine(root, "--Copy--");
             Assert.Equal(new[] { "one.txt", "same.txt", "two.txt" }, Directory.GetFiles(copy).Select(Path.GetFileName).OrderBy(n => n));
             Assert.Equal("first", File.ReadAllText(Path.Combine(copy, "same.txt")));
 
-            // A missing folder ends quietly, with no window and nothing copied.
-            Assert.Equal(0, Collect(Path.Combine(root, "missing")).ExitCode);
+            // A missing folder ends with no window and nothing copied, its error on the error
+            // output and exit code 1.
+            Assert.Equal(1, Collect(Path.Combine(root, "missing"), out errors).ExitCode);
+            Assert.Contains("missing", errors);
             Assert.Equal(3, Directory.GetFiles(copy).Length);
             Directory.Delete(root, true);
         }

@@ -55,6 +55,7 @@ namespace GTPacker.Tests
                 TreeNode from2 = Root(form, "tnFROM2");
                 TreeNode gpram = Root(form, "tnGPRAM");
                 TreeNode macro = Root(form, "tnMACRO");
+                TreeView tree = Get<TreeView>(form, "treeView1");
 
                 Drop(form, imageRam, Picture(dir, "a.png", 8, 8, Color.Red), FileOf(dir, "f.ttf", "font"), FileOf(dir, "n.txt", "x"), FileOf(dir, "m.dat", "prt 00h"), FileOf(dir, "junk.xyz", "not an image"));
                 Assert.Equal(new[] { "a.png/2", "n.txt/3" }, Children(imageRam));
@@ -87,7 +88,6 @@ namespace GTPacker.Tests
                 Assert.Equal("w.png", folder.Nodes[4].Text);
 
                 // Dragging a node onto a folder moves it there; with Ctrl (Copy) the original stays.
-                TreeView tree = Get<TreeView>(form, "treeView1");
                 DragNode(form, imageRam.Nodes[1], gpram, DragDropEffects.Copy);
                 DragNode(form, imageRam.Nodes[0], gpram, DragDropEffects.Move);
                 Assert.Equal(new[] { "n.txt/3" }, Children(imageRam));
@@ -102,6 +102,10 @@ namespace GTPacker.Tests
 
                 Invoke(form, "newToolStripMenuItem_Click", null, EventArgs.Empty);
                 Assert.True(tree.Nodes.Cast<TreeNode>().All(n => n.Nodes.Count == 0));
+                // New leaves no node selected under .NET (Mono keeps the removed one); a click
+                // below the roots then changes nothing.
+                tree.SelectedNode = null;
+                Invoke(form, "treeView1_Click_1", tree, new MouseEventArgs(MouseButtons.Left, 1, 200, 300, 0));
             });
         }
 
