@@ -144,11 +144,11 @@ namespace GTPacker
             }
             catch (Exception ex)
             {
-                // A failed conversion or write is shown in place of the sizes, and the newest
-                // preview closes the port as the streaming path does.
+                // A failed conversion or write is shown in place of the sizes, and with "on GT"
+                // the newest preview closes the port as the streaming path does.
                 previewText = ex.Message;
                 buttonAbort.Visible = false;
-                if (myTicket == previewTicketNumber && previewCom != null)
+                if (myTicket == previewTicketNumber && checkBoxOnModule.Checked && previewCom != null)
                 {
                     previewCom.Close();
                     previewCom.Dispose();
