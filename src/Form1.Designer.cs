@@ -21,7 +21,7 @@ namespace GTPacker
             this.copyFilesToWorkFolderToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.closeToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
-            this.toolStripMenuItem2 = new System.Windows.Forms.ToolStripMenuItem();
+            this.exitToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.editToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.addFilesToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem7 = new System.Windows.Forms.ToolStripSeparator();
@@ -78,8 +78,8 @@ namespace GTPacker
             this.label6 = new System.Windows.Forms.Label();
             this.comboBoxModel = new System.Windows.Forms.ComboBox();
             this.label7 = new System.Windows.Forms.Label();
-            this.comboBox1 = new System.Windows.Forms.ComboBox();
-            this.button1 = new System.Windows.Forms.Button();
+            this.comboBoxPort = new System.Windows.Forms.ComboBox();
+            this.buttonCheckPort = new System.Windows.Forms.Button();
             this.comboBoxBPS = new System.Windows.Forms.ComboBox();
             this.label9 = new System.Windows.Forms.Label();
             this.groupBoxMemory = new System.Windows.Forms.GroupBox();
@@ -207,7 +207,7 @@ namespace GTPacker
             this.copyFilesToWorkFolderToolStripMenuItem,
             this.closeToolStripMenuItem,
             this.toolStripSeparator1,
-            this.toolStripMenuItem2});
+            this.exitToolStripMenuItem});
             this.fileToolStripMenuItem.Name = "fileToolStripMenuItem";
             this.fileToolStripMenuItem.Size = new System.Drawing.Size(37, 20);
             this.fileToolStripMenuItem.Text = "&File";
@@ -262,12 +262,12 @@ namespace GTPacker
             this.toolStripSeparator1.Name = "toolStripSeparator1";
             this.toolStripSeparator1.Size = new System.Drawing.Size(177, 6);
             // 
-            // toolStripMenuItem2
+            // exitToolStripMenuItem
             // 
-            this.toolStripMenuItem2.Name = "toolStripMenuItem2";
-            this.toolStripMenuItem2.Size = new System.Drawing.Size(180, 22);
-            this.toolStripMenuItem2.Text = "E&xit";
-            this.toolStripMenuItem2.Click += new System.EventHandler(this.toolStripMenuItem2_Click);
+            this.exitToolStripMenuItem.Name = "exitToolStripMenuItem";
+            this.exitToolStripMenuItem.Size = new System.Drawing.Size(180, 22);
+            this.exitToolStripMenuItem.Text = "E&xit";
+            this.exitToolStripMenuItem.Click += new System.EventHandler(this.exitToolStripMenuItem_Click);
             // 
             // editToolStripMenuItem
             // 
@@ -689,8 +689,8 @@ namespace GTPacker
             this.panel7.Controls.Add(this.label6);
             this.panel7.Controls.Add(this.comboBoxModel);
             this.panel7.Controls.Add(this.label7);
-            this.panel7.Controls.Add(this.comboBox1);
-            this.panel7.Controls.Add(this.button1);
+            this.panel7.Controls.Add(this.comboBoxPort);
+            this.panel7.Controls.Add(this.buttonCheckPort);
             this.panel7.Controls.Add(this.comboBoxBPS);
             this.panel7.Controls.Add(this.label9);
             this.panel7.Controls.Add(this.groupBoxMemory);
@@ -729,26 +729,26 @@ namespace GTPacker
             this.label7.TabIndex = 2;
             this.label7.Text = "Port";
             // 
-            // comboBox1
+            // comboBoxPort
             // 
-            this.comboBox1.FormattingEnabled = true;
-            this.comboBox1.Location = new System.Drawing.Point(56, 34);
-            this.comboBox1.Name = "comboBox1";
-            this.comboBox1.Size = new System.Drawing.Size(96, 21);
-            this.comboBox1.TabIndex = 3;
-            this.comboBox1.DropDown += new System.EventHandler(this.comboBox1_DropDown);
-            this.comboBox1.SelectedIndexChanged += new System.EventHandler(this.OnComboBoxSelectChanged);
+            this.comboBoxPort.FormattingEnabled = true;
+            this.comboBoxPort.Location = new System.Drawing.Point(56, 34);
+            this.comboBoxPort.Name = "comboBoxPort";
+            this.comboBoxPort.Size = new System.Drawing.Size(96, 21);
+            this.comboBoxPort.TabIndex = 3;
+            this.comboBoxPort.DropDown += new System.EventHandler(this.comboBoxPort_DropDown);
+            this.comboBoxPort.SelectedIndexChanged += new System.EventHandler(this.OnComboBoxSelectChanged);
             // 
-            // button1
+            // buttonCheckPort
             // 
-            this.button1.Enabled = false;
-            this.button1.Location = new System.Drawing.Point(156, 31);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(28, 26);
-            this.button1.TabIndex = 4;
-            this.button1.Text = "?";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            this.buttonCheckPort.Enabled = false;
+            this.buttonCheckPort.Location = new System.Drawing.Point(156, 31);
+            this.buttonCheckPort.Name = "buttonCheckPort";
+            this.buttonCheckPort.Size = new System.Drawing.Size(28, 26);
+            this.buttonCheckPort.TabIndex = 4;
+            this.buttonCheckPort.Text = "?";
+            this.buttonCheckPort.UseVisualStyleBackColor = true;
+            this.buttonCheckPort.Click += new System.EventHandler(this.buttonCheckPort_Click);
             // 
             // comboBoxBPS
             // 

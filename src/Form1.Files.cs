@@ -266,18 +266,18 @@ namespace GTPacker
         #endregion
 
         #region Crile
-        private void comboBox1_DropDown(object sender, EventArgs e)
+        private void comboBoxPort_DropDown(object sender, EventArgs e)
         {
             comPorts = this.GetDeviceNames();
             if (comPorts != null)
             {
-                comboBox1.Items.Clear();
+                comboBoxPort.Items.Clear();
                 foreach (string port in comPorts)
                 {
-                    comboBox1.Items.Add(port);
+                    comboBoxPort.Items.Add(port);
                 }
             }
-            button1.Enabled = true;
+            buttonCheckPort.Enabled = true;
             System.Windows.Forms.Cursor.Current = Cursors.Default;
         }
         /// <summary>

@@ -138,7 +138,7 @@ namespace GTPacker
             if (!Int32.TryParse(comboBoxBPS.Text, out bps))
                 bps = 38400;
 
-            previewCom = new CommunicationPort(comboBox1.Text, bps, Parity.None);
+            previewCom = new CommunicationPort(comboBoxPort.Text, bps, Parity.None);
 
             // The version check below relies on checkCommport refreshing firmVersion from the
             // module that was just opened.
@@ -284,9 +284,9 @@ namespace GTPacker
                 bps = 38400;
 
             if (memorySwitchDialog == null)
-                memorySwitchDialog = new memSw(japaneseToolStripMenuItem.Checked, comboBoxModel.Text.Trim(), comboBox1.Text, bps);
+                memorySwitchDialog = new memSw(japaneseToolStripMenuItem.Checked, comboBoxModel.Text.Trim(), comboBoxPort.Text, bps);
             else
-                memorySwitchDialog.setPort(comboBox1.Text);
+                memorySwitchDialog.setPort(comboBoxPort.Text);
   
             // A Retry result means the dialog saved a macro file. The loop adds it to the tree and
             // reopens the dialog, and any other result ends the loop. The dialog object is kept

@@ -270,7 +270,7 @@ namespace GTPacker
             textBoxDebug.Enabled = enable;
             
             btnCmdSend.Enabled = enable;
-            button1.Enabled = enable;
+            buttonCheckPort.Enabled = enable;
             if (enable)
             {
                 this.Cursor = Cursors.Default;
@@ -304,7 +304,7 @@ namespace GTPacker
         /// Same pipeline as previewPicture3, with no ticket. Here every depth other than 16 is sent
         /// as 24-bit B, G, R data.
         /// </summary>
-        private Bitmap previewPicture2_SameSl(Bitmap bmp, QuaretiaLib.GTModule.imageFormat format, string comboBox1_Text)
+        private Bitmap previewPicture2_SameSl(Bitmap bmp, QuaretiaLib.GTModule.imageFormat format, string portName)
         {
             string textInfo = "";
             int XX, YY;
@@ -361,12 +361,12 @@ namespace GTPacker
 
             if (checkBoxOnModule.Checked)
             {
-                if (comboBox1_Text.Trim() == "")//do nothing if the port name was not selected.
+                if (portName.Trim() == "")//do nothing if the port name was not selected.
                 {
                     return null;
                 }
 
-                string portNumber = QuaretiaUSBCOM.CommunicationPort.comPortNumber(comboBox1_Text);
+                string portNumber = QuaretiaUSBCOM.CommunicationPort.comPortNumber(portName);
 
                 int baudRate;
                 if (!int.TryParse(comboBoxBPS.Text, out baudRate))

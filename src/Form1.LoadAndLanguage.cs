@@ -76,7 +76,7 @@ namespace GTPacker
                                 comboBoxModel.Text = s.Substring(10);
                                 break;
                             case "port=":
-                                comboBox1.Text = s.Substring(10);
+                                comboBoxPort.Text = s.Substring(10);
                                 break;
                             case "japanese=":
                                 if (s.Substring(10).Trim().ToLower() == "true"){
@@ -115,7 +115,7 @@ namespace GTPacker
             comboBoxCompensate.SelectedIndex = 2;
 
             // The port is only checked when config.txt supplied one.
-            if (comboBox1.Text != "")
+            if (comboBoxPort.Text != "")
             {
                 checkCommport(false);
             }
@@ -516,7 +516,7 @@ namespace GTPacker
             // Each key plus its padding must stay exactly 10 characters, or Form1_Load will read a
             // shifted value.
             sWriter.WriteLine("model=    " + comboBoxModel.Text);
-            sWriter.WriteLine("port=     " + comboBox1.Text);
+            sWriter.WriteLine("port=     " + comboBoxPort.Text);
             sWriter.WriteLine("Japanese= " + japaneseToolStripMenuItem.Checked.ToString());
             sWriter.WriteLine("WorkDir=  " + saveFileName);
             sWriter.Close();
@@ -533,7 +533,7 @@ namespace GTPacker
             newToolStripMenuItem.Text = "新しいツリー";
             openToolStripMenuItem.Text = "ツリーを開く";
             saveToolStripMenuItem.Text = "名前をつけてツリーを保存(&a)";
-            toolStripMenuItem2.Text = "GT Packerを終了";
+            exitToolStripMenuItem.Text = "GT Packerを終了";
 
             editToolStripMenuItem.Text = "編集";
             deleteToolStripMenuItem.Text = "削除";
@@ -649,7 +649,7 @@ namespace GTPacker
             newToolStripMenuItem.Text = "New";
             openToolStripMenuItem.Text = "Open Tree";
             saveToolStripMenuItem.Text = "Save Tree &as";
-            toolStripMenuItem2.Text = "E&xit";
+            exitToolStripMenuItem.Text = "E&xit";
 
             editToolStripMenuItem.Text = "&Edit";
             deleteToolStripMenuItem.Text = "Delete";

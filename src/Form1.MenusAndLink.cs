@@ -149,7 +149,7 @@ namespace GTPacker
             }
         }
 
-        private void toolStripMenuItem2_Click(object sender, EventArgs e)
+        private void exitToolStripMenuItem_Click(object sender, EventArgs e)
         {
             this.Close();
         }
@@ -308,7 +308,7 @@ namespace GTPacker
         /// </summary>
         private bool comportTest()
         {
-            return comboBox1.Text.Trim() != "";
+            return comboBoxPort.Text.Trim() != "";
         }
 
         /// <summary>
@@ -321,7 +321,7 @@ namespace GTPacker
                 int bps;
                 if (!int.TryParse(comboBoxBPS.Text, out bps))
                     bps = 38400;
-                previewCom = new CommunicationPort(CommunicationPort.comPortNumber(comboBox1.Text), bps, Parity.None);
+                previewCom = new CommunicationPort(CommunicationPort.comPortNumber(comboBoxPort.Text), bps, Parity.None);
             }
             if (!previewCom.IsOpen)
             {
@@ -375,7 +375,7 @@ namespace GTPacker
             }
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void buttonCheckPort_Click(object sender, EventArgs e)
         {
             checkCommport(false);
         }

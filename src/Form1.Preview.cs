@@ -52,7 +52,7 @@ namespace GTPacker
         private async void previewUpdate()
         {
             textBoxImageInfo.Text = "";
-            string per = comboBox1.Text;
+            string per = comboBoxPort.Text;
             QuaretiaLib.GTModule.imageFormat format = ((Folder)treeView1.SelectedNode.Parent.Tag).imageFormat;
             imageFormatDic[((Folder)treeView1.SelectedNode.Parent.Tag).imageFormat].Checked = true;
 
@@ -140,7 +140,7 @@ namespace GTPacker
             this.Refresh();
             try
             {
-                bmp = await previewPicture3(myTicket, bmp, format, comboBox1.Text);
+                bmp = await previewPicture3(myTicket, bmp, format, comboBoxPort.Text);
             }
             catch (Exception ex)
             {
@@ -198,13 +198,13 @@ namespace GTPacker
         /// <param name="MyTicket">チケット</param>
         /// <param name="bmp">画像データ</param>
         /// <param name="format">画像フォーマット</param>
-        /// <param name="comboBox1_Text">ポート番号</param>
+        /// <param name="portName">ポート番号</param>
         /// <returns>Task</returns>
-        async Task<Bitmap> previewPicture3(int MyTicket, Bitmap bmp, QuaretiaLib.GTModule.imageFormat format, string comboBox1_Text)
+        async Task<Bitmap> previewPicture3(int MyTicket, Bitmap bmp, QuaretiaLib.GTModule.imageFormat format, string portName)
         {
 
             // 待機
-            return await previewPicture2(MyTicket, bmp, format, comboBox1_Text);
+            return await previewPicture2(MyTicket, bmp, format, portName);
         }
 
         /// <summary>
@@ -213,9 +213,9 @@ namespace GTPacker
         /// <param name="MyTicket">チケット</param>
         /// <param name="bmp">画像データ</param>
         /// <param name="format">画像フォーマット</param>
-        /// <param name="comboBox1_Text">ポート番号</param>
+        /// <param name="portName">ポート番号</param>
         /// <returns>Task</returns>
-        async Task<Bitmap> previewPicture2(int MyTicket, Bitmap bmp, QuaretiaLib.GTModule.imageFormat format, string comboBox1_Text)
+        async Task<Bitmap> previewPicture2(int MyTicket, Bitmap bmp, QuaretiaLib.GTModule.imageFormat format, string portName)
         {
             
             // Exif情報による反転
@@ -306,12 +306,12 @@ namespace GTPacker
             {
                 // With no port text there is nothing to stream to, so only the local preview is
                 // returned.
-                if (comboBox1_Text.Trim() == "")
+                if (portName.Trim() == "")
                 {
                     return bmp;
                 }
 
-                string comport = CommunicationPort.comPortNumber(comboBox1_Text);
+                string comport = CommunicationPort.comPortNumber(portName);
 
                 if (previewCom == null || previewCom.disposed)
                 {

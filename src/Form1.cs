@@ -79,7 +79,7 @@ namespace GTPacker
         private ToolStripMenuItem newToolStripMenuItem;
         private ToolStripMenuItem openToolStripMenuItem;
         private ToolStripMenuItem closeToolStripMenuItem;
-        private ToolStripMenuItem toolStripMenuItem2;
+        private ToolStripMenuItem exitToolStripMenuItem;
         private ToolStripMenuItem editToolStripMenuItem;
         private ToolStripMenuItem deleteToolStripMenuItem;
         private ToolStripSeparator toolStripSeparator1;
@@ -88,7 +88,7 @@ namespace GTPacker
         private Panel panel1;
         private ImageList imageList1;
         private ComboBox comboBoxModel;
-        private ComboBox comboBox1;
+        private ComboBox comboBoxPort;
         private Button buttonMap;
         private GroupBox groupBoxMemory;
         private CheckBox checkBoxGPROM;
@@ -202,7 +202,7 @@ namespace GTPacker
         private TextBox textBoxReadOut;
         private Button buttonReadClear;
         private System.Windows.Forms.Timer timerReadout;
-        private Button button1;
+        private Button buttonCheckPort;
         private Panel panel7;
         private Panel panel4;
         private Panel panel5;

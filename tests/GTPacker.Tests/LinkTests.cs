@@ -37,7 +37,7 @@ namespace GTPacker.Tests
         public static Form1 Connected()
         {
             Form1 form = NewForm();
-            Get<ComboBox>(form, "comboBox1").Text = Form1.QuaretiaDisplayID;
+            Get<ComboBox>(form, "comboBoxPort").Text = Form1.QuaretiaDisplayID;
             return form;
         }
 
@@ -111,15 +111,15 @@ namespace GTPacker.Tests
             Run(() =>
             {
                 Form1 form = NewForm();
-                ComboBox port = Get<ComboBox>(form, "comboBox1");
-                Invoke(form, "comboBox1_DropDown", port, EventArgs.Empty);
+                ComboBox port = Get<ComboBox>(form, "comboBoxPort");
+                Invoke(form, "comboBoxPort_DropDown", port, EventArgs.Empty);
                 Assert.Equal(new object[] { Form1.QuaretiaDisplayID }, port.Items.Cast<object>().ToArray());
-                Assert.True(Get<Button>(form, "button1").Enabled);
+                Assert.True(Get<Button>(form, "buttonCheckPort").Enabled);
                 port.Text = Form1.QuaretiaDisplayID;
                 ToolStripStatusLabel status = Get<ToolStripStatusLabel>(form, "toolStripStatusLabelDisplayStatus");
                 using (Listener display = Display("1.20"))
                 {
-                    Invoke(form, "button1_Click", null, EventArgs.Empty);
+                    Invoke(form, "buttonCheckPort_Click", null, EventArgs.Empty);
                     Assert.Equal(0x312E3230u, Get<uint>(form, "firmVersion"));
                     Assert.Equal("Firmware F1.20", status.Text);
 
@@ -135,7 +135,7 @@ namespace GTPacker.Tests
                     Assert.Single(Messages);
                 }
                 Invoke(form, "closeCommandCom");
-                Invoke(form, "button1_Click", null, EventArgs.Empty);
+                Invoke(form, "buttonCheckPort_Click", null, EventArgs.Empty);
                 Assert.Equal(0u, Get<uint>(form, "firmVersion"));
                 Assert.Equal("No display answered.", status.Text);
             });
