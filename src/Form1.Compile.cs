@@ -575,7 +575,7 @@ namespace GTPacker
                             }
                             else
                             {
-                                #region jis
+                                #region dat
 
                                 List<string> delimitterList = new List<string>();
                                 delimitterList.Add(" ");

@@ -265,7 +265,7 @@ namespace GTPacker
         }
         #endregion
 
-        #region Crile
+        #region Ports
         private void comboBoxPort_DropDown(object sender, EventArgs e)
         {
             comPorts = this.GetDeviceNames();

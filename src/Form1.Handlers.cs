@@ -234,16 +234,16 @@ namespace GTPacker
                     // reset to "0 x 0". Input that fails to parse leaves the text unchanged.
                     if ((separator = text.IndexOf("x")) > 0)
                     {
-                        int none, none2;
-                        if (Int32.TryParse(text.Substring(0, separator).Trim(), out none) && Int32.TryParse(text.Substring(separator + 1).Trim(), out none2))
+                        int width, height;
+                        if (Int32.TryParse(text.Substring(0, separator).Trim(), out width) && Int32.TryParse(text.Substring(separator + 1).Trim(), out height))
                         {
                             // If either side is zero or negative, both are stored as 0. For
                             // example, "640 x -1" becomes "0 x 0".
-                            if (none <= 0 || none2 <= 0)
-                                none = none2 = 0;
-                            ((Folder)node.Tag).width = none;
-                            ((Folder)node.Tag).height = none2;
-                            textBoxResolution.Text = none.ToString() + " x " + none2.ToString();
+                            if (width <= 0 || height <= 0)
+                                width = height = 0;
+                            ((Folder)node.Tag).width = width;
+                            ((Folder)node.Tag).height = height;
+                            textBoxResolution.Text = width.ToString() + " x " + height.ToString();
                         }
                     }
                     else

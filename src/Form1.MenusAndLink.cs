@@ -248,12 +248,12 @@ namespace GTPacker
         private void comboBoxModel_SelectedIndexChanged(object sender, EventArgs e)
         {
             GT = new GTModule(comboBoxModel.Text);
-            updateSomething();
+            showPitchAndNativeFormat();
         }
 
         private void buttonAspectAdj_Click(object sender, EventArgs e)
         {
-            updateSomething();
+            showPitchAndNativeFormat();
         }
 
         /// <summary>

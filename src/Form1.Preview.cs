@@ -342,7 +342,7 @@ namespace GTPacker
                     int BMPH = System.Math.Min(bmp.Height, GT.Y);
 
                     // Slice width is a multiple of 8 that grows with the display width. Example:
-                    // GT.X 256 gives (256/200/8 + 1)*8 = 8; GT.X 1600 gives (1/1... 1600/200/8 +
+                    // GT.X 256 gives (256/200/8 + 1)*8 = 8; GT.X 1600 gives (1600/200/8 +
                     // 1)*8 = 16.
                     int pixUnit = (GTX / 200 / 8 + 1) * 8;
                     byte[] GTImage;

@@ -255,7 +255,7 @@ namespace GTPacker
             imageFormatDic.Add(QuaretiaLib.GTModule.imageFormat.NativeFormat, radioButtonFormatNative);
 
             // GT must exist before anything reads its pitch or colour format, for example
-            // updateSomething.
+            // showPitchAndNativeFormat.
             GT = new GTModule("GT800X480A-C903PA");  //<<<<< Create the first target module.
             this.Map = new StringBuilder();
 
@@ -302,7 +302,7 @@ namespace GTPacker
         /// Copies pixel pitch and native colour format from the current GT into the form. Call it
         /// again whenever GT is replaced or its model changes.
         /// </summary>
-        private void updateSomething()
+        private void showPitchAndNativeFormat()
         {
             this.textBoxPitchX.Text = this.GT.pixPitchX.ToString();
             this.textBoxPitchY.Text = this.GT.pixPitchY.ToString();
