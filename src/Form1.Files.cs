@@ -709,11 +709,11 @@ namespace GTPacker
                                         // For BMP file format, the whole file is copied byte for
                                         // byte.
                                         sr.Read(memoryImage, memoryAddress, total_bytes);
-                                        memoryAddress += (int)total_bytes;
+                                        memoryAddress += total_bytes;
                                     }
                                     catch (ArgumentException)
                                     {
-                                        memoryAddress += (int)total_bytes;
+                                        memoryAddress += total_bytes;
                                     }
                                     sr.Close();
                                 }
@@ -895,7 +895,7 @@ namespace GTPacker
                                         p[l--] = (byte)(lastValue >> 16);
                                         p[l--] = (byte)(lastValue >> 8);
                                         p[l--] = (byte)lastValue;
-                                        p[l--] = (byte)0;
+                                        p[l--] = 0;
                                         total_bytes += 4;
                                         lastValue = ret;
                                         len = 1;
@@ -914,7 +914,7 @@ namespace GTPacker
                                             p[l--] = (byte)(lastValue >> 16);
                                             p[l--] = (byte)(lastValue >> 8);
                                             p[l--] = (byte)(lastValue);
-                                            p[l--] = (byte)255;
+                                            p[l--] = 255;
                                             total_bytes += 4;
                                             len = 1;
                                         }

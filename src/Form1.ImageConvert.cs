@@ -541,13 +541,13 @@ namespace GTPacker
                     // Horizontal mode stretches the width by the ratio and rounds up. A 100-pixel
                     // width with a ratio of 1.25 gives 125. Vertical mode instead divides the
                     // height by the ratio.
-                    sizeX = (int)Math.Ceiling((double)(bmp.Width * ratio));
+                    sizeX = (int)Math.Ceiling(bmp.Width * ratio);
                     sizeY = bmp.Height;
                     break;
                 }
                 case 1:{                    //vert
                     sizeX = bmp.Width;
-                    sizeY = (int)Math.Ceiling((double)(bmp.Height / ratio));
+                    sizeY = (int)Math.Ceiling(bmp.Height / ratio);
                     break;
                 }
                 default:{                   //nothing
@@ -783,13 +783,13 @@ namespace GTPacker
             int sizeY;
             switch (compensateMode){                //0:Horiz   1:Verti  2:Simple
                 case 0:{                    //horizontal
-                    sizeX = (int)Math.Ceiling((double)(bmp.Width * ratio));
+                    sizeX = (int)Math.Ceiling(bmp.Width * ratio);
                     sizeY = bmp.Height;
                     break;                    
                 }
                 case 1:{                    //vert
                     sizeX = bmp.Width;
-                    sizeY = (int)Math.Ceiling((double)(bmp.Height / ratio));
+                    sizeY = (int)Math.Ceiling(bmp.Height / ratio);
                     break;                    
                 }
                 default:{                   //nothing

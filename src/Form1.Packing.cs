@@ -680,9 +680,7 @@ namespace GTPacker
 			// Buttons stay disabled while compile runs, so it cannot be started twice.
 			buttons(false);
 
-			bool map = false;
-
-			compile(map);
+			compile(false);
 
 			buttons(true);
 		}
@@ -759,7 +757,7 @@ namespace GTPacker
 						// loop repeats until no more joins happen.
 						if((int)usedMemL[j] == edc && edc > stc && (int)usedMemL[j + 1] >= (int)usedMemL[j])
 						{
-							usedMemL[i + 1] = (int)usedMemL[j + 1];
+							usedMemL[i + 1] = usedMemL[j + 1];
 							usedMemL[j + 1] = (int)usedMemL[j] - 1;
 							loop = true;
 						}
@@ -771,8 +769,8 @@ namespace GTPacker
 			{
 				if((int)usedMemL[i] <= (int)usedMemL[i + 1])
 				{	// add to new list
-					artmp.Add((int)usedMemL[i]);
-					artmp.Add((int)usedMemL[i + 1]);
+					artmp.Add(usedMemL[i]);
+					artmp.Add(usedMemL[i + 1]);
 				}
 			}
 			usedMemL = artmp;

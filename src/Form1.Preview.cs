@@ -52,7 +52,6 @@ namespace GTPacker
         private async void previewUpdate()
         {
             textBoxImageInfo.Text = "";
-            string per = comboBoxPort.Text;
             QuaretiaLib.GTModule.imageFormat format = ((Folder)treeView1.SelectedNode.Parent.Tag).imageFormat;
             imageFormatDic[((Folder)treeView1.SelectedNode.Parent.Tag).imageFormat].Checked = true;
 
@@ -337,14 +336,13 @@ namespace GTPacker
                     }
 
                     // Only the part of the image inside the module's GT.X by GT.Y area is sent.
-                    int GTX = GT.X;
                     int BMPW = System.Math.Min(bmp.Width, GT.X);
                     int BMPH = System.Math.Min(bmp.Height, GT.Y);
 
                     // Slice width is a multiple of 8 that grows with the display width. Example:
                     // GT.X 256 gives (256/200/8 + 1)*8 = 8; GT.X 1600 gives (1600/200/8 +
                     // 1)*8 = 16.
-                    int pixUnit = (GTX / 200 / 8 + 1) * 8;
+                    int pixUnit = (GT.X / 200 / 8 + 1) * 8;
                     byte[] GTImage;
                     int GTImagePos;
 
@@ -412,9 +410,9 @@ namespace GTPacker
                                 {
                                     for (int i = x; i < x + pixW; i++)
                                     {
-                                        GTImage[GTImagePos++] = (byte)bmp.GetPixel(i, y).B;
-                                        GTImage[GTImagePos++] = (byte)bmp.GetPixel(i, y).G;
-                                        GTImage[GTImagePos++] = (byte)bmp.GetPixel(i, y).R;
+                                        GTImage[GTImagePos++] = bmp.GetPixel(i, y).B;
+                                        GTImage[GTImagePos++] = bmp.GetPixel(i, y).G;
+                                        GTImage[GTImagePos++] = bmp.GetPixel(i, y).R;
                                     }
                                 }
                                 previewCom.Write(GTImage, 0, GTImagePos);
